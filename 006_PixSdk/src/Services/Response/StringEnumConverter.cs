@@ -1,0 +1,9 @@
+namespace Pix.Sdk.Services.Response
+{
+    /// <summary>
+    /// Empty internal type with no members.
+    /// </summary>
+    internal class StringEnumConverter
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Poi.Sdk.Common.Base
+{
+    public interface IRequest
+    {
+        void BuildRequest();
+    }
+}

@@ -1,0 +1,23 @@
+using System.Runtime.Serialization;
+using PoiReport.Sdk.Report.Request.Interface;
+using PoiReport.Sdk.Report.Request.Structure.Enum;
+
+namespace PoiReport.Sdk.Report.Request.Structure
+{
+    [DataContract]
+    public class NtwStructure
+    {
+        /// <summary>
+        /// Every member is a string, including the time, so the format is left to whoever fills
+        /// them.
+        /// </summary>
+        [DataMember]
+        public string Itf { get; set; }
+        [DataMember]
+        public string Carrier { get; set; }
+
+        [DataMember]
+        public string ConnOnItfTime { get; set; }
+
+    }
+}
