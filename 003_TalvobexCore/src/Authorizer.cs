@@ -140,7 +140,7 @@ namespace Talvobex.Core
 
             var eventPayment = new Event
             {
-                Type = EventType.Collect,
+                Type = EventType.Authorization,
                 BeginTime = DateTime.Now,
                 Data = new DataEvent { Itk = transaction.InitiatorTransactionKey }
             };
@@ -210,7 +210,7 @@ namespace Talvobex.Core
 
             var sendAuthPinpadEvent = new Event
             {
-                Type = EventType.Collect,
+                Type = EventType.Authorization,
                 BeginTime = DateTime.Now,
                 Data = new DataEvent { Itk = transaction.InitiatorTransactionKey }
 
@@ -244,7 +244,7 @@ namespace Talvobex.Core
 
             var sendAuthResponseEvent = new Event
             {
-                Type = EventType.Collect,
+                Type = EventType.Authorization,
                 BeginTime = DateTime.Now,
                 Data = new DataEvent { Itk = transaction.InitiatorTransactionKey }
             };
@@ -274,7 +274,7 @@ namespace Talvobex.Core
                 {
                     var readPinEvent = new Event
                     {
-                        Type = EventType.Collect,
+                        Type = EventType.Authorization,
                         BeginTime = DateTime.Now,
                         Data = new DataEvent { Itk = transaction.InitiatorTransactionKey }
                     };
@@ -488,7 +488,7 @@ namespace Talvobex.Core
 
             var sendCancelEvent = new Event
             {
-                Type = EventType.Cancel,
+                Type = EventType.Cancellation,
                 BeginTime = DateTime.Now,
                 Data = new DataEvent { Itk = cancellationEntry.InitiatorTransactionKey }
             };
@@ -601,7 +601,7 @@ namespace Talvobex.Core
             {
                 Amount = (int)(pixAmount * 100),
                 AppId = string.Join("|", Merchant.CompanyName, CrossPlatformController.ConfigurationController.SoftwareHousePartner.Split('*')[0]),
-                Type = PoiReport.Sdk.Domain.PaymentType.PixQrCode,
+                Type = PoiReport.Sdk.Domain.PaymentType.PIX,
                 ATK = entry.TransactionId,
                 EntryMode = "QRC",
                 BeginTime = DateTime.UtcNow
@@ -620,7 +620,7 @@ namespace Talvobex.Core
             {
                 var paymentErrorEvent = new Event
                 {
-                    Type = EventType.Collect,
+                    Type = EventType.Authorization,
                     BeginTime = DateTime.Now
                 };
 
@@ -1263,7 +1263,7 @@ namespace Talvobex.Core
 
                 var sendCancelEvent = new Event
                 {
-                    Type = EventType.Cancel,
+                    Type = EventType.Cancellation,
                     BeginTime = DateTime.Now,
                     Data = new DataEvent { Itk = capture.ITK }
                 };
@@ -1595,7 +1595,7 @@ namespace Talvobex.Core
 
             var reversalEvent = new Event
             {
-                Type = EventType.Revert,
+                Type = EventType.Reversal,
                 BeginTime = DateTime.Now,
                 Data = new DataEvent { Itk = transaction.InitiatorTransactionKey }
             };

@@ -8,6 +8,7 @@ namespace Talvobex.CrossPlatform.Staging
         Production,
         Certification,
         Staging,
-        Sandbox
+        Sandbox,
+        ITG
     }
 }

@@ -5,7 +5,6 @@ using System.IO;
 using System.Security.Claims;
 using System.Security.Cryptography;
 
-using Communication.Sdk.DelegatingHandlers;
 using Communication.Sdk.HttpCommunication;
 
 using Microsoft.IdentityModel.Tokens;

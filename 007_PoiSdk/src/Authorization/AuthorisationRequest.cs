@@ -5,7 +5,6 @@ using Poi.Sdk.Authorization.Tag;
 using Poi.Sdk.Common.Base;
 using Poi.Sdk.Common.Tag;
 using Poi.Sdk.Authorization.TypeCode;
-using Tms.Sdk.Common.Extensions;
 using Tms.Sdk.Common.Tags.TypeCodes;
 
 namespace Poi.Sdk.Authorization
@@ -104,7 +103,7 @@ namespace Poi.Sdk.Authorization
             Data.AuthorisationRequest.EnvironmentData.Poi.PoiComponent =
                 new Tms.Sdk.Common.Tags.PoiComponent();
             Data.AuthorisationRequest.EnvironmentData.Poi.PoiComponent.Type =
-                PoiComponentTypeCode.ApplicationSoftware;
+                PoiComponentTypeCode.PaymentApplication;
             Data.AuthorisationRequest.EnvironmentData.Poi.PoiComponent.Identification =
                 new Tms.Sdk.Common.Tags.PoiComponentIdentification();
             Data.AuthorisationRequest.EnvironmentData.Poi.PoiComponent.Identification.Model =

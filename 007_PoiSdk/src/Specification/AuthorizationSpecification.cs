@@ -59,7 +59,7 @@ namespace Poi.Sdk.Specification
                 throw new ArgumentNullException("Invalid arguments received. Check the Card.");
             }
 
-            if (entry.Card.Type == CardType.Undefined)
+            if (entry.Card.Type == Poi.Sdk.Authorization.Tag.CardReadingMode.Undefined)
             {
                 throw new ArgumentException("Invalid arguments received. Card.Type can't be undefined.");
             }
@@ -70,7 +70,7 @@ namespace Poi.Sdk.Specification
             }
 
 
-            if (entry.TransactionType == TransactionType.Undefined)
+            if (entry.TransactionType == AccountType.Undefined)
             {
                 throw new ArgumentException("Invalid arguments received. TransactionType can't be undefined.");
             }

@@ -7,6 +7,7 @@ using Poi.Sdk.Common.Tag;
 using Poi.Sdk.TransactionStatus.Tag;
 using Poi.Sdk.TransactionStatus.Entry;
 using Tms.Sdk.Common.Base;
+using AbstractResponse = Poi.Sdk.Common.Base.AbstractResponse;
 
 namespace Poi.Sdk.TransactionStatus
 {

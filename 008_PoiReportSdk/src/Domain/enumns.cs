@@ -45,6 +45,9 @@ namespace PoiReport.Sdk.Domain
 
         [System.ComponentModel.Description("PIX")]
         PIX,
+
+        [System.ComponentModel.Description("Indefinido")]
+        Undefined,
     }
 }
 
@@ -73,7 +76,10 @@ namespace PoiReport.Sdk.Domain.Components
         Capture,
 
         [System.ComponentModel.Description("CANCELLATION")]
-        Cancellation
+        Cancellation,
+
+        [System.ComponentModel.Description("INNER_COMMAND")]
+        InnerCommand
     }
 
 }

@@ -22,17 +22,17 @@ namespace Talvobex.Core.Transaction.Mapper
                 // flags false.
                 switch (cardBrand.BrandType)
                 {
-                    case CardBrandType.Dedicated:
+                    case CardBrandType.Debit:
                         pinpadCardBrand.BrandType = TransactionType.Debit;
                         pinpadCardBrand.IsCardBrandFull = true;
                         break;
 
-                    case CardBrandType.Multipurpose:
+                    case CardBrandType.Credit:
                         pinpadCardBrand.BrandType = TransactionType.Credit;
                         pinpadCardBrand.IsCardBrandFull = true;
                         break;
 
-                    case CardBrandType.MealVoucher:
+                    case CardBrandType.Van:
                         // The PAT flag takes priority over the description, so a PAT brand is
                         // always a voucher debit whatever it is called.
                         if (cardBrand.IsPat)

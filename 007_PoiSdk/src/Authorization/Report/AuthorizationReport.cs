@@ -305,6 +305,8 @@ namespace Poi.Sdk.Authorization.Report
             service.Send();
         }
 
+        public long NetworkConnOnItfTime { get; }
+
         private void SetCommonProperties()
         {
             // Computed once at construction, so the response must already be assigned.

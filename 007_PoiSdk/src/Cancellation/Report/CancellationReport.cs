@@ -1,4 +1,3 @@
-using PoiReport.Sdk.models.v2_1_3;
 using Poi.Sdk.Authorization.Report;
 using Poi.Sdk.Authorization.TypeCode;
 using Poi.Sdk.Cancellation.Entry;

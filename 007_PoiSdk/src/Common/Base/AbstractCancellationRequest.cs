@@ -84,7 +84,7 @@ namespace Poi.Sdk.Common.Base
             Data.CancellationRequest.Environment.Poi.PoiComponent = new Tms.Sdk.Common.Tags.PoiComponent();
             Data.CancellationRequest.Environment.Poi.PoiComponent.StandardCompliance = new Tms.Sdk.Common.Tags.StandardCompliance();
             Data.CancellationRequest.Environment.Poi.PoiComponent.StandardCompliance.Identification = Tms.Sdk.Common.Tags.TypeCodes.IdentificationCaptureCode.None;
-            Data.CancellationRequest.Environment.Poi.PoiComponent.Type = Tms.Sdk.Common.Tags.TypeCodes.PoiComponentTypeCode.POS;
+            Data.CancellationRequest.Environment.Poi.PoiComponent.Type = Tms.Sdk.Common.Tags.TypeCodes.PoiComponentTypeCode.Terminal;
             Data.CancellationRequest.Environment.Poi.PoiComponent.Identification = new Tms.Sdk.Common.Tags.PoiComponentIdentification();
             Data.CancellationRequest.Environment.Poi.PoiComponent.Identification.Model = Entry.TerminalModel;
             Data.CancellationRequest.Environment.Poi.PoiComponent.Identification.ProviderIdentification = Entry.TerminalManufacturer;

@@ -7,7 +7,6 @@ using Poi.Sdk.Common.Report;
 using Poi.Sdk.Rejection;
 using Poi.Sdk.TransactionStatus.Tag;
 using Poi.Sdk.TransactionStatus.TypeCode;
-using Tms.Sdk.Common.Base;
 
 namespace Poi.Sdk.TransactionStatus.Report
 {

@@ -6,7 +6,6 @@ using Communication.Sdk.Extensions;
 using PoiReport.Sdk.Domain;
 using PoiReport.Sdk.Domain.Events;
 using PoiReport.Sdk.Report.Entry;
-using PoiReport.Sdk.Report.Request.Service;
 using PoiReport.Sdk.Report.Request.Structure;
 using PoiReport.Sdk.Service.Interface;
 using Error = PoiReport.Sdk.Domain.Events.Error;

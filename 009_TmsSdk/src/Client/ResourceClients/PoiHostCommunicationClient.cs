@@ -1,7 +1,6 @@
 using System;
 using Communication.Sdk.HttpCommunication;
 using Tms.Sdk.Common.OperationResult;
-using Tms.Sdk.Extensions;
 using Tms.Sdk.ServerDateTime;
 using Tms.Sdk.Specification;
 

@@ -80,7 +80,7 @@ namespace Tms.Sdk.Client.ResourceClients
             // trips.
             var managementPlanReport = ManagementPlan(sak);
             // A null plan report is passed through to the request unchanged.
-            var request = new DownloadRequest(sak, TypeCodes.DownloadType.EmvTables, managementPlanReport);
+            var request = new DownloadRequest(sak, Download.TypeCodes.DownloadType.EmvTables, managementPlanReport);
             var response = ExecuteRequest<DownloadResponse>(request);
 
             return response != null ? new EmvTableDownloadReport(request, response) : null;
@@ -90,7 +90,7 @@ namespace Tms.Sdk.Client.ResourceClients
         public ICardBrandDownloadReport DownloadCardBrands(string sak)
         {
             var managementPlanReport = ManagementPlan(sak);
-            var request = new DownloadRequest(sak, TypeCodes.DownloadType.CardBrandTables, managementPlanReport);
+            var request = new DownloadRequest(sak, Download.TypeCodes.DownloadType.CardBrandTables, managementPlanReport);
             var response = ExecuteRequest<DownloadResponse>(request);
 
             return response != null ? new CardBrandDownloadReport(request, response) : null;

@@ -19,10 +19,10 @@ namespace Tms.Sdk.Common.Tags
         [XmlElement("Tp")]
         public PartyTypeCode Type { get; set; }
         /// <summary>
-        /// Any stands for not set; such types are not written.
+        /// Undefined stands for not set; such types are not written.
         /// </summary>
         [XmlIgnore]
-        public bool TypeSpecified => Type != PartyTypeCode.Any;
+        public bool TypeSpecified => Type != PartyTypeCode.Undefined;
 
         /// <summary>
         /// The issuer of the id.
@@ -32,7 +32,7 @@ namespace Tms.Sdk.Common.Tags
         /// <summary>
         /// Without XmlIgnore this property can appear in the XML itself as an element.
         /// </summary>
-        public bool IssuerSpecified => Issuer != PartyTypeCode.Any;
+        public bool IssuerSpecified => Issuer != PartyTypeCode.Undefined;
 
         /// <summary>
         /// The short name.

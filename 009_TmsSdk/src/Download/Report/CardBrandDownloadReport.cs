@@ -2,7 +2,6 @@
   using System.Linq;
   using Tms.Sdk.Common.Tags.TypeCodes;
   using Tms.Sdk.Download.Tags;
-  using Tms.Sdk.Extensions;
   using Tms.Sdk.interfaces;
 
   namespace Tms.Sdk.Download.Report

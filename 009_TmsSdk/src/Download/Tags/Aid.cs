@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using Tms.Sdk.Download.TypeCodes;
-using Tms.Sdk.Extensions;
 
 namespace Tms.Sdk.Download.Tags
 {

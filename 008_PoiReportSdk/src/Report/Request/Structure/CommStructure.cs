@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using PoiReport.Sdk.Report.Request.Interface;
 
 namespace PoiReport.Sdk.Report.Request.Structure
 {

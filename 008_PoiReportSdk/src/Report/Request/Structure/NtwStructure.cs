@@ -1,6 +1,4 @@
 using System.Runtime.Serialization;
-using PoiReport.Sdk.Report.Request.Interface;
-using PoiReport.Sdk.Report.Request.Structure.Enum;
 
 namespace PoiReport.Sdk.Report.Request.Structure
 {

@@ -3,11 +3,13 @@ using System.Xml.Serialization;
 namespace Tms.Sdk.Common.Tags.TypeCodes
 {
     /// <summary>
-    /// Single member, so the default value is Tef, written as "TEF".
+    /// Tef is the first member, so it is the default value, written as "TEF".
     /// </summary>
     public enum IdentificationCaptureCode
     {
         [XmlEnum("TEF")]
-        Tef
+        Tef,
+        [XmlEnum("NONE")]
+        None
     }
 }

@@ -1,0 +1,6 @@
+namespace Poi.Sdk.Common.Base
+{
+    public interface IResponse
+    {
+    }
+}
