@@ -96,16 +96,16 @@ namespace Talvobex.Core
                 // uses stripe data.
                 if (rawCard.Type == CardType.WITHCONTACT && !rawCard.IsFallback)
                 {
-                    return CardReadingMode.ICC_CONTACT;
+                    return CardReadingMode.Chip;
                 }
                 else if (rawCard.Type == CardType.MAGNETIC_STRIP
                     || (rawCard.Type == CardType.WITHCONTACT && rawCard.IsFallback))
                 {
-                    return CardReadingMode.MAG_STRIPE;
+                    return CardReadingMode.MagneticStripe;
                 }
                 else
                 {
-                    return CardReadingMode.MANUAL_OR_UNDEFINED;
+                    return CardReadingMode.Undefined;
                 }
             }
         }
@@ -117,7 +117,7 @@ namespace Talvobex.Core
                 // Contactless takes precedence over Type unless the read is a fallback.
                 if (rawCard.ReadingMode == CardType.CONTACTLESS && !rawCard.IsFallback)
                 {
-                    return CardReadingMode.ICC_CONTACTLESS;
+                    return CardReadingMode.Contactless;
                 }
                 return Type;
             }

@@ -87,11 +87,11 @@ namespace Talvobex.Core
                 {
                     if (selectedTransaction == TransactionType.CREDIT)
                     {
-                        (transaction as ITransactionEntry).Type = Poi.Sdk.Authorization.TypeCode.AccountType.CREDIT;
+                        (transaction as ITransactionEntry).Type = Poi.Sdk.Authorization.TypeCode.AccountType.Credit;
                     }
                     else if (selectedTransaction == TransactionType.DEBIT)
                     {
-                        (transaction as ITransactionEntry).Type = Poi.Sdk.Authorization.TypeCode.AccountType.SAVINGS;
+                        (transaction as ITransactionEntry).Type = Poi.Sdk.Authorization.TypeCode.AccountType.Savings;
                     }
                 }
             }

@@ -153,8 +153,7 @@ namespace Talvobex.Core
                 CrossPlatformController.Logger.Debug("Pinpad(s) connected. Initiating ping.");
                 PingService.Start(
                     result.ToPingData(),
-                    merchantInfo,
-                    phcService: null);
+                    merchantInfo);
                 CrossPlatformController.Logger.Debug("Ping initiated.");
             }
             else
@@ -194,7 +193,7 @@ namespace Talvobex.Core
             pinpadMessages = new DisplayableMessages();
             // Called for its side effect of preparing the acquirer client; the return value is
             // discarded.
-            AcquirerServiceClientProvider.Get(endpoint: UriProvider.AuthorizationUri);
+            AcquirerServiceClientProvider.Get(poiUri: UriProvider.AuthorizationUri);
 
             CrossPlatformController.Logger.Debug("Displaying main screen in each pinpad's display.");
             foreach (var facade in pinpadList)
@@ -326,12 +325,12 @@ namespace Talvobex.Core
             versions.Add(CrossPlatformController.ConfigurationController.StoneModuleAcquirerVersion);
 
             var poiReportService = new PoiReportService(
-                                                        endpointUrl: UriProvider.PrtUri,
+                                                        poiUri: UriProvider.PrtUri,
                                                         zenvaNia: activation.ZenvaNia,
-                                                        poiModel: facade.Infos.Model,
-                                                        poiSerialNumber: facade.Infos.SerialNumber,
-                                                        microPayment: String.Join("|", CrossPlatformController.ConfigurationController.MicroPosPackVersion.Split(' ')[0], microPayment),
-                                                        stoneModuleAcquirer: String.Join("/", versions));
+                                                        pinpadModel: facade.Infos.Model,
+                                                        pinpadSerial: facade.Infos.SerialNumber,
+                                                        organization: String.Join("|", CrossPlatformController.ConfigurationController.MicroPosPackVersion.Split(' ')[0], microPayment),
+                                                        kernel: String.Join("/", versions));
 
             var pixService = new PixService(
                 facade,
@@ -339,9 +338,9 @@ namespace Talvobex.Core
                 BankServiceClientProvider.GetProvider(HostSettings.PixUrl, HostSettings.PixAuthUrl));
 
             var authorizer = new Authorizer(
-                pinpad: facade,
-                report: activation,
-                poiReportService: poiReportService,
+                pinpadFacade: facade,
+                merchantInfo: activation,
+                poiService: poiReportService,
                 pixService: pixService,
                 pinpadMessages: pinpadMessages);
 

@@ -18,7 +18,7 @@ namespace Talvobex.Core
         string SaleAffiliationKey { get; }
         bool Charge(bool forceUpdate);
         Tuple<ICollection<Aid>, ICollection<Capk>> DownloadTablesForEdition();
-        (string, AbecsResponseStatus) FinishTransaction(IAuthorizationReport authReport, Action<IBaseResponse> callback = null);
+        (string finishCard, AbecsResponseStatus status) FinishTransaction(IAuthorizationReport authReport, Action<IBaseResponse> callback = null);
         IList<PinpadCardBrand> GetCardBrandsForEdition();
         AuthorizationStatus GetSecurePan(out string pan, string sak);
         void PromptForCardRemoval(string message);

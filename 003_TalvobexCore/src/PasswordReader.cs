@@ -42,12 +42,12 @@ namespace Talvobex.Core
             CrossPlatformController.Logger.Debug($"card type is '{cardInfo.Type}' and fallback is {cardInfo.IsFallback}");
 
             // Chip cards send EMV tag data; stripe and fallback reads send empty tag strings.
-            if (cardInfo.Type == Poi.Sdk.Authorization.Tag.CardReadingMode.ICC_CONTACT && !cardInfo.IsFallback)
+            if (cardInfo.Type == Poi.Sdk.Authorization.Tag.CardReadingMode.Chip && !cardInfo.IsFallback)
             {
                 pinInfo = PinpadTransactionProvider.ReadPassword(amount, pan, Pinpad.Sdk.Model.CardType.WITHCONTACT, EmvTagData, EmvTagOptional, callback);
             }
-            else if (cardInfo.Type == Poi.Sdk.Authorization.Tag.CardReadingMode.MAG_STRIPE
-                || (cardInfo.Type == Poi.Sdk.Authorization.Tag.CardReadingMode.ICC_CONTACT && cardInfo.IsFallback))
+            else if (cardInfo.Type == Poi.Sdk.Authorization.Tag.CardReadingMode.MagneticStripe
+                || (cardInfo.Type == Poi.Sdk.Authorization.Tag.CardReadingMode.Chip && cardInfo.IsFallback))
             {
                 pinInfo = PinpadTransactionProvider.ReadPassword(amount, pan, Pinpad.Sdk.Model.CardType.MAGNETIC_STRIP, "", "", callback);
             }

@@ -194,12 +194,12 @@ namespace Talvobex.Core
                 CrossPlatformController.Logger.Debug($"ReadingMode: '{cardInfo.ReadingMode}'");
                 if (aid != null)
                 {
-                    if (cardInfo.ReadingMode == CardReadingMode.EMVContact)
+                    if (cardInfo.ReadingMode == CardReadingMode.Chip)
                     {
                         tagMandatoryValue = (aid.TagMandatory != "0") ? aid.TagMandatory : String.Empty;
                         tagOptionalValue = (aid.TagOptional != "0") ? aid.TagOptional : String.Empty;
                     }
-                    else if (cardInfo.ReadingMode == CardReadingMode.EMVContactless)
+                    else if (cardInfo.ReadingMode == CardReadingMode.Contactless)
                     {
                         // If the mandatory contactless tags are "0", the optional ones are also
                         // left null.
@@ -221,14 +221,14 @@ namespace Talvobex.Core
         /// Digital wallets report Ok with nothing to complete; any other non-contact mode reports
         /// FunctionNotSupported.
         /// </summary>
-        public (string, AbecsResponseStatus) FinishTransaction(IAuthorizationReport authReport, Action<IBaseResponse> callback = null)
+        public (string finishCard, AbecsResponseStatus status) FinishTransaction(IAuthorizationReport authReport, Action<IBaseResponse> callback = null)
         {
             if(authReport.Card.Type == CardReadingMode.DigitalWallet)
             {
                 return (null, AbecsResponseStatus.Ok);
             }
 
-            if (authReport.Card.Type != CardReadingMode.EMVContact)
+            if (authReport.Card.Type != CardReadingMode.Chip)
             {
                 return (null, AbecsResponseStatus.FunctionNotSupported);
             }
@@ -337,11 +337,11 @@ namespace Talvobex.Core
 
                 data.IssuerRelatedData = authEmvReport.EmvDataToInject;
 
-                if (report.Card.ReadingMode == CardReadingMode.EMVContact)
+                if (report.Card.ReadingMode == CardReadingMode.Chip)
                 {
                    data.TagsEmvData = aid.TagMandatory?.Trim() + (aid.TagOptional != "0" ? aid.TagOptional : string.Empty);
                 }
-                else if (report.Card.ReadingMode == CardReadingMode.EMVContactless)
+                else if (report.Card.ReadingMode == CardReadingMode.Contactless)
                 {
                     if (aid.TagMandatoryContactless != "0")
                     {
@@ -358,13 +358,13 @@ namespace Talvobex.Core
                 switch (authEmvReport.AuthorizationStatus)
                 {
                     case ResponseCode.Approved:
-                    case ResponseCode.PartiallyApproved:
+                    case ResponseCode.PartialApproved:
                         data.AuthorizationStatus = AcquirerCommunicationStatus.Approved;
                         break;
                     case ResponseCode.VoiceAuthorization:
                         data.AuthorizationStatus = AcquirerCommunicationStatus.VoiceAuthorization;
                         break;
-                    case ResponseCode.Denied:
+                    case ResponseCode.Declined:
                     case ResponseCode.TransactionNotPermitedForCard:
                         data.AuthorizationStatus = AcquirerCommunicationStatus.Denied;
                         break;

@@ -95,7 +95,7 @@ namespace Talvobex.Core.Extension
                 case InstallmentCardType.Issuer:
                     return InstallmentType.Issuer;
                 default:
-                    return InstallmentType.SingleInstallment;
+                    return InstallmentType.None;
             }
         } 
         #endregion

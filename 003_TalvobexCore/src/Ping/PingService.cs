@@ -1,6 +1,5 @@
 using Talvobex.CrossPlatform;
-using Talvobex.CrossPlatform.CrossPlatformController;
-using Pinpad.Sdk.Commands.GetTerminalData.Response;
+using static Talvobex.CrossPlatform.CrossPlatformController;
 using System.Collections.Generic;
 using System.Net.Http;
 using Tms.Sdk;

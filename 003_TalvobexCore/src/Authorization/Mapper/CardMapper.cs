@@ -87,7 +87,7 @@ namespace Talvobex.Core.Authorization.Mapper
                 
                 // The downloaded report is registered as is, so whatever the TMS client returned
                 // becomes the cached value.
-                BasicIoC.Register(cardBrands);
+                BasicIoC.Register<ICardBrandDownloadReport>(cardBrands);
             }
 
             return cardBrands;

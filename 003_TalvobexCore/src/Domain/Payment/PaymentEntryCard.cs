@@ -2,7 +2,6 @@ using Talvobex.Core.Domain.Payment.Interface;
 using Talvobex.Core.Domain.Payment.Type;
 using Talvobex.Core.Exceptions.Domain;
 using Poi.Sdk.Common.Tag;
-using Poi.Sdk.Wrapper.VoidCaptureTransaction;
 using System;
 using System.Collections.Generic;
 using System.Linq;

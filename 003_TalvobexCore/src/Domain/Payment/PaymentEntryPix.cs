@@ -1,7 +1,6 @@
 using Talvobex.Core.Domain.Payment.Interface;
 using Talvobex.Core.Exceptions.Domain;
 using Talvobex.Core.Specification;
-using Poi.Sdk.Pix.Transaction;
 using System.Collections.Generic;
 
 namespace Talvobex.Core.Domain.Payment

@@ -1,6 +1,5 @@
 using Talvobex.Core.Authorization;
 using Poi.Sdk.Authorization.Report;
-using Poi.Sdk.Pix.Transaction;
 
 namespace Talvobex.Core.Domain.Status
 {

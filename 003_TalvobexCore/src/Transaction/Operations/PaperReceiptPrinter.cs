@@ -108,7 +108,7 @@ namespace Talvobex.Core.Transaction.Operations
             // installment type applies.
             if (receiptData.TransactionType.Value is AccountType.CheckingAccount)
                 informationAboutType = " - DEBITO A VISTA";
-            else if (receiptData.InstallmentType is InstallmentType.NotApplicable)
+            else if (receiptData.InstallmentType is InstallmentType.None)
                 informationAboutType = " - CREDITO A VISTA";
             else
                 informationAboutType = " - CREDITO PARCELADO";

@@ -33,6 +33,8 @@ namespace Poi.Sdk.Authorization.Tag
         Contactless = 7,
 
         [XmlEnum("ECTL")]
-        EMVProximityReader = 8
+        EMVProximityReader = 8,
+        [XmlEnum("DWLT")]
+        DigitalWallet = 9
     }
 }

@@ -28,6 +28,14 @@ namespace Poi.Sdk.Authorization.TypeCode
 
         [XmlEnum("TECH")]
         [EnumDescription("TECH")]
-        TechnicalError
+        TechnicalError,
+
+        [XmlEnum("VOIC")]
+        [EnumDescription("VOIC")]
+        VoiceAuthorization,
+
+        [XmlEnum("NPRM")]
+        [EnumDescription("NPRM")]
+        TransactionNotPermitedForCard
     }
 }

@@ -40,6 +40,6 @@ namespace Talvobex.Core.Domain.Payment.Interface
         /// <param name="Liable">True/False para seleção de resposabilidade.</param>
         /// <param name="ChargeProcessingFee">True/False para cobrar taxas de processamento.</param>
         /// <param name="ChargeRemainderFee">True/False para cobrar taxas sobre sobra.</param>
-        void AddSplit(string recipientIdentification, int partialAmount, SplitType splitType = SplitType.Primary, bool Liable = false, bool ChargeProcessingFee = false, bool ChargeRemainderFee = false);
+        void AddSplit(string recipientIdentification, int partialAmount, SplitType splitType = SplitType.Percentage, bool Liable = false, bool ChargeProcessingFee = false, bool ChargeRemainderFee = false);
     }
 }
