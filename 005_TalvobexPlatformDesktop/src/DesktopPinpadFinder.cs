@@ -235,7 +235,7 @@ namespace Talvobex.Platform.Desktop
 
 					// The firmware update check runs only for Wi-Fi connections, and only after a
 					// successful handshake.
-					if (pinpad.Communication.Connection.CommunicationType == CommunicationType.WiFi)
+					if (pinpad.Communication.Connection.CommunicationType == CommunicationType.Wifi)
 					{
 						var pinpadUpdate = new DesktopPinpadWifiUpdate(pinpad.UpdateService);
 						zenvaNia = string.IsNullOrEmpty(zenvaNia) ? "ZenvaNia" : zenvaNia;

@@ -12,10 +12,10 @@ namespace Talvobex.Platform.Desktop
         {
             switch(encoding)
             {
-                case TextEncodingType.ASCII:
+                case TextEncodingType.Ascii:
                     return Encoding.ASCII.GetBytes(Message);
 
-                case TextEncodingType.UTF8:
+                case TextEncodingType.Utf8:
                     return Encoding.UTF8.GetBytes(Message);
 
                 default:
@@ -28,10 +28,10 @@ namespace Talvobex.Platform.Desktop
         {
             switch (encocing)
             {
-                case TextEncodingType.ASCII:
+                case TextEncodingType.Ascii:
                     return Encoding.ASCII.GetString(Message);
 
-                case TextEncodingType.UTF8:
+                case TextEncodingType.Utf8:
                     return Encoding.UTF8.GetString(Message);
 
                 default:

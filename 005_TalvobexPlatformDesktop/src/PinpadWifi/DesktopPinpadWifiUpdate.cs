@@ -10,8 +10,6 @@ using PoiDownloadManager.Sdk.Model.Entry;
 using PoiDownloadManager.Sdk.Model.Report;
 using Talvobex.Platform.Desktop.Resources;
 using Talvobex.Platform.Desktop.PinpadWifi;
-using Talvobex.CrossPlatform.Resources;
-using Talvobex.CrossPlatform.Exceptions;
 
 namespace Talvobex.Platform.Desktop.PinpadWifi
 {
