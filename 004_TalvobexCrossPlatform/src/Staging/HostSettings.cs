@@ -31,6 +31,23 @@ namespace Talvobex.CrossPlatform.Staging
         private const string PIX_AUTH_URI = "https://accounts.openbank.acquirer.example/auth/realms/acquirer_bank/";
 
         /// <summary>
+        /// While set (e.g. "http://127.0.0.1:5100"), every URI below keeps its path but takes its
+        /// scheme, host and port from this one.
+        /// </summary>
+        public static string HostUri;
+
+        private static string Local(string uri)
+        {
+            if (HostUri == null)
+            {
+                return uri;
+            }
+
+            var host = new Uri(HostUri);
+            return new UriBuilder(uri) { Scheme = host.Scheme, Host = host.Host, Port = host.Port }.Uri.ToString();
+        }
+
+        /// <summary>
         /// When true, AuthorizerUri returns the gateway proxy whatever the Environment is.
         /// </summary>
         public static bool HasSplit;
@@ -48,9 +65,9 @@ namespace Talvobex.CrossPlatform.Staging
                     case EnvironmentType.Certification:
                     case EnvironmentType.Sandbox:
                     case EnvironmentType.Staging:
-                        return INTEGRATION_TMS_URI;
+                        return Local(INTEGRATION_TMS_URI);
                     default:
-                        return TMS_URI;
+                        return Local(TMS_URI);
                 }
             }
         }
@@ -65,9 +82,9 @@ namespace Talvobex.CrossPlatform.Staging
                 switch (Environment)
                 {
                     case EnvironmentType.Production:
-                        return PHC_URI;
+                        return Local(PHC_URI);
                     default:
-                        return STAGING_PHC_URI;
+                        return Local(STAGING_PHC_URI);
                 }
             }
         }
@@ -82,9 +99,9 @@ namespace Talvobex.CrossPlatform.Staging
                 switch (Environment)
                 {
                     case EnvironmentType.Production:
-                        return PRT_URI;
+                        return Local(PRT_URI);
                     default:
-                        return STAGING_PRT_URI;
+                        return Local(STAGING_PRT_URI);
                 }
             }
         }
@@ -98,21 +115,21 @@ namespace Talvobex.CrossPlatform.Staging
             {
                 if (HasSplit)
                 {
-                    return PAGARME_AUTHORIZER_URI;
+                    return Local(PAGARME_AUTHORIZER_URI);
                 }
 
                 switch (Environment)
                 {
                     case EnvironmentType.Certification:
-                        return CERTIFICATION_AUTHORIZER_URI;
+                        return Local(CERTIFICATION_AUTHORIZER_URI);
                     case EnvironmentType.Sandbox:
-                        return INTEGRATION_AUTHORIZER_URI;
+                        return Local(INTEGRATION_AUTHORIZER_URI);
                     case EnvironmentType.Staging:
-                        return STAGING_AUTHORIZER_URI;
+                        return Local(STAGING_AUTHORIZER_URI);
                     // Production, and any value outside the enum, falls back to the production
                     // authorizer.
                     default:
-                        return AUTHORIZER_URI;
+                        return Local(AUTHORIZER_URI);
                 }
             }
         }
@@ -127,9 +144,9 @@ namespace Talvobex.CrossPlatform.Staging
                 switch (Environment)
                 {
                     case EnvironmentType.Production:
-                        return PIX_URI;
+                        return Local(PIX_URI);
                     default:
-                        return INTEGRATION_PIX_URI;
+                        return Local(INTEGRATION_PIX_URI);
                 }
             }
         }
@@ -144,9 +161,9 @@ namespace Talvobex.CrossPlatform.Staging
                 switch (Environment)
                 {
                     case EnvironmentType.Production:
-                        return PIX_AUTH_URI;
+                        return Local(PIX_AUTH_URI);
                     default:
-                        return INTEGRATION_PIX_AUTH_URI;
+                        return Local(INTEGRATION_PIX_AUTH_URI);
                 }
             }
         }
