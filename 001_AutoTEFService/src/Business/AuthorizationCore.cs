@@ -60,14 +60,14 @@ namespace AutoTEF.Service.Business
 
         }
         /// <summary>
-        /// Activate the pinpad, without opening the connection
+        /// Activate the pinpad and open its connection
         /// </summary>
         /// <returns>Retuns the name connection and the stone serial code</returns>
         public ActivateResponse Activate(string zenvaNia, string connectionName, string partnerName)
         {
             if (_authorizer == null)
             {
-                _authorizer = DeviceProvider.ActivateAndGetOneOrFirst(zenvaNia, null, connectionName, startConnection: false, partnerName: partnerName);
+                _authorizer = DeviceProvider.ActivateAndGetOneOrFirst(zenvaNia, null, connectionName, partnerName: partnerName);
                 _startedDevice = DateTime.UtcNow;
             }
 

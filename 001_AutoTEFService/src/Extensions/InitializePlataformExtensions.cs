@@ -51,6 +51,11 @@ namespace AutoTEF.Service.Extensions
                 HostSettings.HasSplit = settings.HasSplit;
             }
 
+            if (!string.IsNullOrEmpty(settings.HostUri))
+            {
+                HostSettings.HostUri = settings.HostUri;
+            }
+
             return app;
         }
     }

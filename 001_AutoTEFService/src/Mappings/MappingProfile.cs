@@ -52,7 +52,7 @@ public class MappingProfile : Profile
         
         CreateMap<InstallmentRequest, Installment>()
                 .ForMember(dst => dst.Type, map =>
-                    map.MapFrom(src => src.Type == 0 ? InstallmentType.NoInterest : (InstallmentType)src.Type))
+                    map.MapFrom(src => src.Type == 0 ? InstallmentType.None : (InstallmentType)src.Type))
                 .ForMember(dst => dst.TotalNumberOfPayments, map => map.MapFrom(src => src.Number));
 
         // The Pix request models use lower-case property names, which do not match the PascalCase
@@ -215,19 +215,19 @@ public class MappingProfile : Profile
 
     /// <summary>
     /// Follows the same rules as MapperAccountType. Null, empty, numeric and unrecognised strings
-    /// all give SplitType.Default, so a numeric split type can never choose a member.
+    /// all give SplitType.Percentage, so a numeric split type can never choose a member.
     /// </summary>
     public SplitType MapperSplitType(string splitType)
     {
         var isDigit = int.TryParse(splitType, out _);
         
         if (isDigit || string.IsNullOrEmpty(splitType))
-            return SplitType.Default;
+            return SplitType.Percentage;
         
         if (Enum.TryParse(typeof(SplitType), splitType.ToLower(), true, out var splitEnum))
             return (SplitType)splitEnum;
 
-        return SplitType.Default; // Default fallback
+        return SplitType.Percentage; // Default fallback
     }
 
 }

@@ -97,7 +97,7 @@ namespace AutoTEF.Service.Middlewares
                     break;
             }
 
-            var errorResponse = JsonSerializer.Serialize(new FailResponse(responseCode, message));
+            var errorResponse = JsonSerializer.Serialize(new FailResponse(responseCode, message, null));
 
             // If the response has already started, setting these throws, so this only works for
             // errors raised before any output was written.

@@ -31,10 +31,7 @@ namespace Talvobex.Core.Authorization
             }
             set
             {
-                if (String.IsNullOrWhiteSpace(_initiatorTransactionKey))
-                {
-                    _initiatorTransactionKey = getITK();
-                }
+                _initiatorTransactionKey = value;
             }
         }
         public bool HasAlcoholicDrink { get; set; }

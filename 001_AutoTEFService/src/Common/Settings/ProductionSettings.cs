@@ -13,5 +13,6 @@ namespace AutoTEF.Service.Common.Settings
         public bool HasPix => !string.IsNullOrEmpty(ClientPixId) && !string.IsNullOrEmpty(ClientPixCertificationPath);
         public bool IsPdv { get; set; }
         public bool HasSplit { get; set; }
+        public string HostUri { get; set; }
     }
 }

@@ -43,8 +43,8 @@ namespace Talvobex.Core.Transaction.Operations
         private void CreateKeyValuePairs()
         {
             // ToDictionary throws on a repeated ApplicationIdIndex, so each AID index must be
-            // unique in the download.
-            keyValuePairs = _aids.ToDictionary(key => key.ApplicationIdIndex, value => value.TefBrandId);
+            // unique in the download. No AIDs (the pinpad already had its tables) gives no map.
+            keyValuePairs = _aids?.ToDictionary(key => key.ApplicationIdIndex, value => value.TefBrandId);
         }
     }
 }

@@ -1,0 +1,3 @@
+namespace AutoTEF.Service.Models;
+
+public record ActivateRequest(string ZenvaNia, string ConnectionName, string PartnerName);

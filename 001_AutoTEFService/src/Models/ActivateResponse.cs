@@ -1,0 +1,3 @@
+namespace AutoTEF.Service.Models;
+
+public record ActivateResponse(string ZenvaNia, string ConnectionName, string PartnerName, DateTime Started) : IBaseResponse;

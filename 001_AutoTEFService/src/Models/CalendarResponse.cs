@@ -1,0 +1,3 @@
+namespace AutoTEF.Service.Models;
+
+public record CalendarResponse(string createdIn, int expiration);

@@ -1,0 +1,3 @@
+namespace AutoTEF.Service.Models;
+
+public record CancelResponse(string brandName, ReceiptResponse receipt, CardResponse card);

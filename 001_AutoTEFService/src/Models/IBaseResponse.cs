@@ -1,0 +1,8 @@
+namespace AutoTEF.Service.Models;
+
+/// <summary>
+/// Marks the bodies that the service answers with.
+/// </summary>
+public interface IBaseResponse
+{
+}
