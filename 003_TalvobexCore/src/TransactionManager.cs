@@ -1,5 +1,6 @@
 using Communication.Sdk;
 using Talvobex.Core.Authorization;
+using Talvobex.Core.Extension;
 using Talvobex.Core.Transaction.Reports;
 using Talvobex.Core.Transaction.Reports.TypeCode;
 using Talvobex.CrossPlatform;
@@ -100,6 +101,8 @@ namespace Talvobex.Core
 
             using (var reader = new CardReader(this.Pinpad.TransactionService))
             {
+                var transaction = new TransactionEntry(transactionType.ConvertToTAccountType(), amount) { HasAlcoholicDrink = HasAlcoholicDrink };
+                reader.Read(out cardInfo, transaction, this.SaleAffiliationKey, this.tableLoadCollection.keyValuePairs, callback);
             }
 
             return cardInfo;

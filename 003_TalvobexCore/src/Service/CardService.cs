@@ -10,6 +10,7 @@ using Talvobex.Core.Helpers.SmartEnums;
 using Talvobex.Core.Receipt;
 using Talvobex.Core.Service.Interface;
 using Talvobex.Core.Transaction;
+using Talvobex.Core.Transaction.Reports;
 using Talvobex.Core.Transaction.Reports.TypeCode;
 using Talvobex.CrossPlatform;
 using Pinpad.Sdk;
@@ -105,7 +106,7 @@ namespace Talvobex.Core.Service
             System.Threading.Thread.Sleep(3000);
             _pinpadFacade.Display.ShowMessage("Exemplo|TEF");
 
-            throw new NotImplementedException();
+            return new ReportPartnerCard(authorizationReport);
         }
 
 
