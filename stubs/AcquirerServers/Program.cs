@@ -26,6 +26,7 @@ app.MapPost("/Report", async (HttpRequest request) => tms.Report(request, await 
 app.MapPost("/poireport/v2/Report/MicroPOS", async (HttpRequest request) => Keep(await Body(request), "TerminalInfo"));
 app.MapPost("/poireport/v3.1/transactions", async (HttpRequest request) =>
     Keep(await Body(request), "Payments", "Captures", "Cancellations", "Reversals"));
+app.MapGet("/poireport/reports", () => { lock (reports) return Results.Text("[" + string.Join(",", reports) + "]", "application/json"); });
 
 foreach (var prefix in new[] { "", "/posconnect/v1/proxy" })
 {

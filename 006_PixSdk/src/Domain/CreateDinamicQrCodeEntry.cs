@@ -8,11 +8,6 @@ namespace Pix.Sdk.Domain
     {
         public string IdempotencyKey { get; set; }
         public int Amount { get; set; }
-        /// <summary>
-        /// Hides the base AccountId, so the request base and IPixRequest.AccountId read the other
-        /// property.
-        /// </summary>
-        public new string AccountId { get; set; }
         public string Key { get; set; }
         public string TransactionId { get; set; }
         public string RequestForPayer { get; set; }
