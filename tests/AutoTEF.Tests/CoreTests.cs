@@ -44,12 +44,17 @@ namespace AutoTEF.Tests
             authorizer = DeviceProvider.ActivateAndGetOneOrFirst(Merchant, connectionName: DesktopPlatformTests.Port, partnerName: "Parceiro");
         }
 
-        private static bool Pinged()
+        /// <summary>Waits until the POI report server has kept a report that matches.</summary>
+        private static bool Reported(Func<System.Text.Json.JsonElement, bool> match)
         {
             using var client = new HttpClient();
-            var reports = System.Text.Json.JsonDocument.Parse(client.GetStringAsync(HostSettings.HostUri + "/poireport/reports").Result);
-            return reports.RootElement.EnumerateArray().Any(r => r.TryGetProperty("TerminalInfo", out var terminal)
-                && terminal.GetProperty("AffiliationCode").GetString() == Merchant && r.GetProperty("Pinpads").GetArrayLength() == 1);
+            for (var attempt = 0; attempt < 50; attempt++, Thread.Sleep(100))
+            {
+                var reports = System.Text.Json.JsonDocument.Parse(client.GetStringAsync(HostSettings.HostUri + "/poireport/reports").Result);
+                if (reports.RootElement.EnumerateArray().Any(match))
+                    return true;
+            }
+            return false;
         }
 
         [Fact]
@@ -58,12 +63,24 @@ namespace AutoTEF.Tests
             var all = DeviceProvider.ActivateAndGetAll(Merchant, partnerName: "Parceiro");
 
             Assert.Equal(DesktopPlatformTests.Port, all.Single().PinpadFacade.Communication.ConnectionName);
-            for (var i = 0; i < 50 && !Pinged(); i++)
-                Thread.Sleep(100);
-            Assert.True(Pinged());
+            Assert.True(Reported(r => r.TryGetProperty("TerminalInfo", out var terminal)
+                && terminal.GetProperty("AffiliationCode").GetString() == Merchant && r.GetProperty("Pinpads").GetArrayLength() == 1));
 
             CrossPlatformController.PinpadFinder.AddIgnoredPort(DesktopPlatformTests.Port);
             Assert.Throws<PinpadNotFoundException>(() => DeviceProvider.ActivateAndGetAll(Merchant));
+        }
+
+        [Fact]
+        public void Payment_telemetry_carries_the_partners_first_word_and_the_versions_the_device_provider_joins()
+        {
+            var partnered = DeviceProvider.ActivateAndGetOneOrFirst(Merchant, connectionName: DesktopPlatformTests.Port, partnerName: "Acme Pagamentos");
+            var itk = Guid.NewGuid().ToString("N");
+
+            Assert.True(partnered.Authorize(new TransactionEntry(AccountType.Credit, 5m, SingleInstallment, itk), out _).WasSuccessful);
+
+            Assert.True(Reported(r => r.TryGetProperty("Payments", out var payments) && payments.ToString().Contains(itk)
+                && r.GetProperty("TerminalId").GetProperty("Org").GetString() == "Talvobex|Acme"
+                && r.GetProperty("TerminalId").GetProperty("Knl").GetString() == "Abecs 1.08/1.0.0/PoiSdk 1.0.0"));
         }
 
         [Fact]
