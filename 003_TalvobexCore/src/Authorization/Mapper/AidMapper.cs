@@ -16,11 +16,6 @@ namespace Talvobex.Core.Authorization.Mapper
         public static string PinpadModel = string.Empty;
         public static string SpecVersion = string.Empty;
 
-        private static string IngenicoIPP320Model = "iPP320";
-        private static string BC108SpecVersion = "1.08";
-
-        private const int AcquirerNumberForIPP320 = 4;
-
         public static Pinpad.Sdk.AidTable Get(Aid aid)
         {
             try
@@ -32,9 +27,7 @@ namespace Talvobex.Core.Authorization.Mapper
 
                 var pinpadAid = new Pinpad.Sdk.AidTable();
 
-                // Same acquirer rule as the CAPKs: 4 for an iPP320 on spec 1.08.
-                pinpadAid.TAB_ACQ.Value = PinpadModel.Contains(IngenicoIPP320Model) && SpecVersion.Contains(BC108SpecVersion) ?
-                    AcquirerNumberForIPP320 : aid.AcquirerNumber;
+                pinpadAid.TAB_ACQ.Value = aid.AcquirerNumber;
                 pinpadAid.TAB_RECIDX.Value = aid.ApplicationIdIndex;
                 pinpadAid.T1_AID.Value = new HexadecimalData(aid.ApplicationId);
                 pinpadAid.T1_LABEL.Value = aid.ApplicationName;
