@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
+using System.Linq;
+using Microsoft.AspNetCore.Http;
 using Poi.Sdk.Authorization;
 using Poi.Sdk.Authorization.Tag;
 using Poi.Sdk.Authorization.TypeCode;

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Text.Json;
 using Tms.Sdk.Common.Tags;
 using Tms.Sdk.Download.Tags;

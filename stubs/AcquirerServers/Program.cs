@@ -1,10 +1,19 @@
 // Stand-in for the acquirer's servers (TMS, POI host clock, POI report, authorizer and the Pix bank with its
 // OAuth realm), all on one loopback port. It reads its data from data/, keeps its state in memory and reuses the
 // project's own message classes to read requests and write replies.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.Json;
+using System.Threading.Tasks;
 using AcquirerServers;
 using Communication.Sdk.Serialization;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Logging;
 
 var builder = WebApplication.CreateBuilder(args);
 builder.WebHost.UseUrls(builder.Configuration["urls"] ?? "http://127.0.0.1:5100");

@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using Microsoft.AspNetCore.Http;
 using Tms.Sdk.Activation;
 using Tms.Sdk.Common;
 using Tms.Sdk.Common.Tags;
