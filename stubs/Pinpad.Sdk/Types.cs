@@ -55,7 +55,7 @@ namespace Pinpad.Sdk.Model
         ErrorCardblocked = 68
     }
 
-    public enum PinpadKeyCode { Undefined, Key1, Enter, Cancel }
+    public enum PinpadKeyCode { Undefined, Key1, Enter }
 
     public enum PrinterAlignmentCode { Left, Center, Right }
 
@@ -350,7 +350,7 @@ namespace Pinpad.Sdk.PinpadProperties
 
 namespace Pinpad.Sdk.PinpadProperties.Refactor.Property
 {
-    public enum FileType { Binary, Text }
+    public enum FileType { Binary }
 }
 
 namespace Pinpad.Sdk
