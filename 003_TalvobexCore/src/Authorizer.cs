@@ -132,7 +132,7 @@ namespace Talvobex.Core
 
             var eventPayment = new Event
             {
-                Type = EventType.Authorization,
+                Type = EventType.Collect,
                 BeginTime = DateTime.Now,
                 Data = new DataEvent { Itk = transaction.InitiatorTransactionKey }
             };
@@ -202,7 +202,7 @@ namespace Talvobex.Core
 
             var sendAuthPinpadEvent = new Event
             {
-                Type = EventType.Authorization,
+                Type = EventType.Collect,
                 BeginTime = DateTime.Now,
                 Data = new DataEvent { Itk = transaction.InitiatorTransactionKey }
 
@@ -236,7 +236,7 @@ namespace Talvobex.Core
 
             var sendAuthResponseEvent = new Event
             {
-                Type = EventType.Authorization,
+                Type = EventType.Collect,
                 BeginTime = DateTime.Now,
                 Data = new DataEvent { Itk = transaction.InitiatorTransactionKey }
             };
@@ -266,7 +266,7 @@ namespace Talvobex.Core
                 {
                     var readPinEvent = new Event
                     {
-                        Type = EventType.Authorization,
+                        Type = EventType.Collect,
                         BeginTime = DateTime.Now,
                         Data = new DataEvent { Itk = transaction.InitiatorTransactionKey }
                     };
@@ -612,7 +612,7 @@ namespace Talvobex.Core
             {
                 var paymentErrorEvent = new Event
                 {
-                    Type = EventType.Authorization,
+                    Type = EventType.Collect,
                     BeginTime = DateTime.Now
                 };
 

@@ -89,7 +89,7 @@ Print("SendAuthorizationReceipt/SendActivationReceipt", string.Join(", ", Direct
 var acquirer = AcquirerServiceClientProvider.Get(HostSettings.AuthorizerUri);
 var statusEntry = new TransactionStatusReportEntry { SaleAffiliationKey = authorizer.Merchant.SaleAffiliationKey, AcquirerTransactionKey = new List<string> { report.AcquirerTransactionKey } };
 var one = acquirer.CheckTransactionStatus(statusEntry);
-Print("CheckTransactionStatus", $"{one.WasSuccessful} {one.AcquirerTransactionKey} {one.TotalAuthorisationAmount} {one.AuthorisationStatus}");
+Print("CheckTransactionStatus", $"{one.WasSuccessful} {one.AcquirerTransactionKey} {one.TotalAuthorisationAmount} {one.AuthorisationStatus} {one.Currency} {one.InstallmentCount}");
 Print("CheckManyTransactionsStatus", acquirer.CheckManyTransactionsStatus(statusEntry).Count);
 var bank = BankServiceClientProvider.GetProvider(HostSettings.PixUrl, HostSettings.PixAuthUrl);
 var invoice = bank.CreateDinamicQrCode(new CreateDinamicQrCodeEntry { AccountId = "acc-0001", Amount = (int)(amount * 100), Key = "pix@merchant.example", RequestForPayer = "exemplo", TransactionId = Guid.NewGuid().ToString("N"), IdempotencyKey = Guid.NewGuid().ToString() });

@@ -1,3 +1,4 @@
+// Part of the local replacement of the acquirer's servers: the POI authorizer, a ledger of the transactions it approved.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -36,6 +37,7 @@ namespace AcquirerServers
         {
             public string Atk, Itk, Nsu, AuthCode, Sak, Pan, Brand, MerchantName;
             public decimal Amount, Cancelled;
+            public int Currency, Payments;
             public DateTime Time;
             public bool Captured;
             public AccountType AccountType;
@@ -104,7 +106,9 @@ namespace AcquirerServers
                         AuthCode = ((sequence * 7919) % 1_000_000).ToString("000000"),
                         Sak = sak, Pan = pan, Brand = brand, MerchantName = merchant.CompanyName,
                         Amount = amount, Time = DateTime.Now,
-                        AccountType = authorisation.Transaction.TransactionDetails.AccountType
+                        AccountType = authorisation.Transaction.TransactionDetails.AccountType,
+                        Currency = int.TryParse(authorisation.Transaction.TransactionDetails.Currency, out var currency) ? currency : 0,
+                        Payments = authorisation.Transaction.TransactionDetails.Installment?.TotalNumberOfPayments ?? 0
                     };
                     ledger.Add(entry);
                     transaction.RecipientTransactionIdentification = entry.Atk;
@@ -273,8 +277,8 @@ namespace AcquirerServers
                                     AuthrsdSts = OperationStatusEnum.FULL,
                                     CaptrdSts = e.Captured ? OperationStatusEnum.FULL : OperationStatusEnum.NONE,
                                     CancSts = Status(e.Cancelled, e.Amount),
-                                    Ccy = 986, MrchntShrtNm = e.MerchantName, AcctTp = e.AccountType,
-                                    Instlmt = new InstallmentTransaction { TtlNbOfPmts = 1 }
+                                    Ccy = e.Currency, MrchntShrtNm = e.MerchantName, AcctTp = e.AccountType,
+                                    Instlmt = new InstallmentTransaction { TtlNbOfPmts = e.Payments }
                                 },
                                 Operations = new Operations
                                 {

@@ -1,3 +1,4 @@
+// Part of the local replacement of the acquirer's servers: the data it reads from data/.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,6 +31,8 @@ namespace AcquirerServers
         public string ClientId { get; set; }
         public string AccountId { get; set; }
         public string PublicKeyFile { get; set; }
+        public string Name { get; set; }
+        public string City { get; set; }
     }
 
     internal sealed class TmsKey

@@ -47,14 +47,14 @@ foreach (var prefix in new[] { "", "/posconnect/v1/proxy" })
 
 app.MapPost("/auth/realms/acquirer_bank/protocol/openid-connect/token", async (HttpRequest request) =>
     bank.Token(request, await request.ReadFormAsync()));
-app.MapPost("/api/v1/cob/", async (HttpRequest request) => bank.Authorized(request) ?? bank.CreateCharge(await Body(request)));
+app.MapPost("/api/v1/cob/", async (HttpRequest request) => bank.Authorized(request) ?? bank.CreateCharge(request, await Body(request)));
 app.MapGet("/api/v1/cob/{txid}", (HttpRequest request, string txid) => bank.Authorized(request) ?? bank.Status(txid));
 app.MapPut("/api/v1/pix/{e2eId}/devolucao/{txid}", async (HttpRequest request, string e2eId, string txid) =>
     bank.Authorized(request) ?? bank.Refund(e2eId, txid, await Body(request)));
 app.MapGet("/api/v1/pix_payment_invoices", (HttpRequest request, string account_id, string transaction_id) =>
     bank.Authorized(request) ?? bank.Invoices(account_id, transaction_id));
 app.MapPost("/api/v1/pix_payment_invoices/{accountId?}", async (HttpRequest request, string accountId) =>
-    bank.Authorized(request) ?? bank.CreateInvoice(accountId, await Body(request)));
+    bank.Authorized(request) ?? bank.CreateInvoice(request, accountId, await Body(request)));
 app.MapPost("/payer/cob/{txid}", (string txid) => bank.Pay(txid));
 
 app.Run();

@@ -1,3 +1,4 @@
+// Part of the local replacement of the acquirer's servers: the TMS (activation, management plan, EMV tables and card brands).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -59,9 +59,7 @@ namespace Talvobex.Core.Receipt
             // These bracketed tokens are printed verbatim and are not filled in here.
             stringBuilderReceipt.AppendLine("DOC: [[NSUPARCEIRO]]");
             stringBuilderReceipt.AppendLine("PDV: [[PDVPARCEIRO]]");
-            // Amount is held in cents; 1234 prints as 12.34 in the current culture's currency
-            // format.
-            stringBuilderReceipt.AppendLine("TOTAL:              " + (Amount / 100).ToString("C"));
+            stringBuilderReceipt.AppendLine("TOTAL:              " + Amount.ToString("C"));
 
             return stringBuilderReceipt.ToString();
         }
@@ -82,7 +80,7 @@ namespace Talvobex.Core.Receipt
             stringBuilderReceipt.AppendLine(BreakLine("Transação: " + TransactionId, 31));
             stringBuilderReceipt.AppendLine("DOC: [[NSUPARCEIRO]]");
             stringBuilderReceipt.AppendLine("PDV: [[PDVPARCEIRO]]");
-            stringBuilderReceipt.AppendLine("TOTAL:              " + (Amount / 100).ToString("C"));
+            stringBuilderReceipt.AppendLine("TOTAL:              " + Amount.ToString("C"));
 
             return stringBuilderReceipt.ToString();
         }

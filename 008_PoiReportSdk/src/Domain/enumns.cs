@@ -79,7 +79,10 @@ namespace PoiReport.Sdk.Domain.Components
         Cancellation,
 
         [System.ComponentModel.Description("INNER_COMMAND")]
-        InnerCommand
+        InnerCommand,
+
+        [System.ComponentModel.Description("COLLECT")]
+        Collect
     }
 
 }

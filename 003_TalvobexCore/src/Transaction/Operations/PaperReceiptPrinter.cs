@@ -104,9 +104,9 @@ namespace Talvobex.Core.Transaction.Operations
                 receiptStatus = "Via Estabelecimento";
 
             string informationAboutType;
-            // Checking account reads as debit; anything else is credit, split by whether an
+            // Debit, savings and checking accounts read as debit; anything else is credit, split by whether an
             // installment type applies.
-            if (receiptData.TransactionType.Value is AccountType.CheckingAccount)
+            if (receiptData.TransactionType.Value is AccountType.Debit or AccountType.Savings or AccountType.CheckingAccount)
                 informationAboutType = " - DEBITO A VISTA";
             else if (receiptData.InstallmentType is InstallmentType.None)
                 informationAboutType = " - CREDITO A VISTA";
