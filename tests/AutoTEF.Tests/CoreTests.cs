@@ -120,6 +120,7 @@ namespace AutoTEF.Tests
             var brands = authorizer.GetCardBrandsForEdition();
             Assert.Equal(new[] { "VISA", "MASTERCARD" }, brands.Select(b => b.Description));
             brands.First().Ranges.First().FinalRange = 476299;
+            File.Delete("RangeBins.csv");
             authorizer.SaveCardBrandEdited(brands);
             Assert.Contains("476299", File.ReadAllText("RangeBins.csv"));
         }

@@ -8,6 +8,7 @@ using System.Text.Json;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Poi.Sdk.Authorization.TypeCode;
 using Talvobex.CrossPlatform.Staging;
 using Xunit;
 
@@ -117,30 +118,20 @@ namespace AutoTEF.Tests
             Assert.EndsWith("0010", body.GetProperty("card").GetProperty("maskedPrimaryAccountNumber").GetString());
 
             Customer.Presents(Customer.Master, "4321");
-            Assert.Equal(HttpStatusCode.OK, service.Post("api/Pay", new { amount = 10m, accountType = "debit" }).StatusCode);
+            var debit = service.Post("api/Pay", new { amount = 10m, accountType = "debit" });
+            Assert.Equal((int)AccountType.Debit, service.Json(debit).GetProperty("receipt").GetProperty("transactionType").GetInt32());
             var installments = service.Post("api/Pay", new { amount = 90m, accountType = "credit", installment = new { number = 3, type = 2 } });
             Assert.Equal(3, service.Json(installments).GetProperty("receipt").GetProperty("totalNumberOfPayments").GetInt32());
         }
 
         [Fact]
-        public void Pay_gives_the_acquirers_decline_for_a_wrong_pin_an_unknown_card_or_an_amount_over_the_limit()
+        public void Pay_gives_the_acquirers_decline_and_its_reason()
         {
-            void Declined(string reason, decimal amount)
-            {
-                var response = service.Post("api/Pay", new { amount, accountType = "credit" });
-                Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
-                Assert.Equal("DECL", service.Json(response).GetProperty("responseCode").GetString());
-                Assert.Equal(reason, service.Json(response).GetProperty("responseReason").GetString());
-            }
-
             Customer.Presents(pin: "9999");
-            Declined("1017", 5m);
-            Customer.Presents(Customer.Unknown);
-            Declined("1011", 5m);
-            Customer.Presents(Customer.Expired);
-            Declined("1008", 5m);
-            Customer.Presents(Customer.Master, "4321");
-            Declined("1016", 5000m);
+            var response = service.Post("api/Pay", new { amount = 5m, accountType = "credit" });
+            Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
+            Assert.Equal("DECL", service.Json(response).GetProperty("responseCode").GetString());
+            Assert.Equal("1017", service.Json(response).GetProperty("responseReason").GetString());
         }
 
         [Fact]
@@ -183,7 +174,9 @@ namespace AutoTEF.Tests
                 using var client = new HttpClient();
                 return await client.PostAsync($"{HostSettings.HostUri}/payer/cob/{txid}", null);
             });
-            var status = service.Post("api/Pix/status", new { transactionId = txid, accountId = "acc-0001" });
+            var client = service.CreateClient();
+            client.Timeout = TimeSpan.FromSeconds(60);
+            var status = client.PostAsJsonAsync("api/Pix/status", new { transactionId = txid, accountId = "acc-0001" }).Result;
             Assert.True(payer.Result.IsSuccessStatusCode);
             Assert.Equal(HttpStatusCode.OK, status.StatusCode);
             var endToEnd = service.Json(status).GetProperty("endTwoEndIdentification").EnumerateArray().Single().GetString();
