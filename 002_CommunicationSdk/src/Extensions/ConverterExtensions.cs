@@ -39,13 +39,10 @@ namespace Communication.Sdk.Extensions
         /// <returns></returns>
         public static DateTime? ToDateTime(this string deserializer)
         {
-            // For input that is neither null nor empty this value is never replaced, so any real
-            // text converts to Int32.MaxValue ms, about 24.8 days after the epoch.
-            long deserializerResult = Int32.MaxValue;
+            long deserializerResult;
 
-            // Int64.TryParse fails on null or empty text, so this condition is never true and
-            // nothing is thrown.
-            if (string.IsNullOrEmpty(deserializer) && Int64.TryParse(deserializer, out deserializerResult))
+            // Null, empty or non-numeric text is refused.
+            if (string.IsNullOrEmpty(deserializer) || !Int64.TryParse(deserializer, out deserializerResult))
             {
                 throw new ArgumentException("value be not null or empty");
             }

@@ -219,11 +219,16 @@ namespace Communication.Sdk.HttpCommunication
 
         private bool IsInternalIp(IPAddress ipAddress)
         {
-            // Each entry is parsed with IPAddressRange as a /16 range, so it covers the whole
-            // 10.0, 172.16 and 192.168 blocks of 65,536 addresses each.
-            var internalRanges = new[] { "10.0.0.1/16",
-                                         "172.16.0.1/16",
-                                         "192.168.0.1/16" };
+            // The private IPv4 blocks, IPv4 link-local, and the IPv6 unique-local and link-local
+            // blocks; an IPv4 address written as IPv6 is checked as IPv4. Loopback is not refused.
+            if (ipAddress.IsIPv4MappedToIPv6)
+                ipAddress = ipAddress.MapToIPv4();
+            var internalRanges = new[] { "10.0.0.0/8",
+                                         "172.16.0.0/12",
+                                         "192.168.0.0/16",
+                                         "169.254.0.0/16",
+                                         "fc00::/7",
+                                         "fe80::/10" };
 
             foreach (var i in internalRanges)
             {
@@ -266,8 +271,8 @@ namespace Communication.Sdk.HttpCommunication
                     if (dataMemberAttribute != null)
                     {
                         // Only properties with a DataMember attribute are sent; an attribute
-                        // without a Name gives a null key, and Add then throws.
-                        var key = dataMemberAttribute.Name;
+                        // without a Name sends the property's name.
+                        var key = dataMemberAttribute.Name ?? p.Name;
                         var value = p.GetValue(request);
                         // The cast requires string properties; any other type throws an
                         // InvalidCastException, and a duplicate Name throws on Add.
