@@ -1,11 +1,20 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Text;
 using System.Xml.Linq;
+using Communication.Sdk.Extensions;
 using Communication.Sdk.HttpCommunication;
+using Communication.Sdk.Serialization;
 using Tms.Sdk.Client;
+using Tms.Sdk.Common.Tags;
+using Tms.Sdk.ManagementPlan;
+using Tms.Sdk.ManagementPlan.Tags;
+using TmsAction = Tms.Sdk.ManagementPlan.Tags.Action;
 using Xunit;
 
 namespace AutoTEF.Tests
@@ -19,8 +28,51 @@ namespace AutoTEF.Tests
             Assert.Throws<ArgumentException>(() => client.Get("x", TimeSpan.FromSeconds(1)));
             Assert.Throws<ArgumentException>(() => client.Post(new StringContent("x"), "x", TimeSpan.FromSeconds(1)));
 
+            // Checked without a request, so that no packet can go to these hosts.
+            var isInternal = typeof(BasicHttpClient).GetMethod("IsInternalIp", BindingFlags.NonPublic | BindingFlags.Instance, new[] { typeof(string) });
+            foreach (var host in new[] { "10.1.2.3", "172.20.0.5", "169.254.1.1", "fd00::1", "fe80::1", "::ffff:10.1.2.3" })
+                Assert.True((bool)isInternal.Invoke(client, new object[] { host }), host);
+            Assert.False((bool)isInternal.Invoke(client, new object[] { "172.32.0.1" }));
+
             using var responder = new LoopbackResponder(r => (200, "pong"));
             Assert.Equal("pong", new BasicHttpClient(new Uri(responder.BaseUri)).Get("ping", TimeSpan.FromSeconds(5)));
+        }
+
+        [Fact]
+        public void Tms_management_plan_without_a_table_gives_no_version_for_it()
+        {
+            var plan = new ManagementPlanResponse { Data = new ManagementPlanReplacementData { ManagementPlanReplacement = new ManagementPlanReplacement
+            {
+                DataSet = new DataSet { Content = new Content { Action = new List<TmsAction> { new TmsAction { DataSetIdentification = new DataSetIdentification { Name = "AIDS", Version = "7" } } } } }
+            } } };
+            using var responder = new LoopbackResponder(r => (200, new XmlBasicSerializer().Serialized(plan)));
+
+            var report = TmsProvider.Get(responder.BaseUri, responder.BaseUri, responder.BaseUri).ManageTables("SAK00000000000000000001");
+
+            Assert.Equal("7", report.AidVersion);
+            Assert.Null(report.CardBrandVersion);
+        }
+
+        [DataContract]
+        public sealed class FormRequest
+        {
+            [DataMember] public string Scope { get; set; }
+            [DataMember(Name = "grant_type")] public string GrantType { get; set; }
+        }
+
+        [Fact]
+        public void BasicHttpClient_posts_a_form_under_each_data_member_name_or_else_the_property_name()
+        {
+            using var responder = new LoopbackResponder(r => (200, "{}"));
+            new BasicHttpClient(new Uri(responder.BaseUri)).PostAsForm(new FormRequest { Scope = "cob.read", GrantType = "client_credentials" }, "token", TimeSpan.FromSeconds(5), null);
+            Assert.Equal("Scope=cob.read&grant_type=client_credentials", Encoding.UTF8.GetString(responder.Requests.Single().Body));
+        }
+
+        [Fact]
+        public void Epoch_milliseconds_text_converts_to_its_date_and_empty_text_is_refused()
+        {
+            Assert.Equal(new DateTime(2016, 12, 7, 21, 7, 35, 988), "1481144855988".ToDateTime());
+            Assert.Throws<ArgumentException>(() => "".ToDateTime());
         }
 
         [Fact]
@@ -29,7 +81,8 @@ namespace AutoTEF.Tests
             const string rejection = "<?xml version=\"1.0\" encoding=\"utf-8\"?>" +
                 "<Document xmlns=\"urn:TerminalManagementRejectionV02.1\"><TermnlMgmtRjctn><Hdr><FrmtVrsn>2.0</FrmtVrsn></Hdr>" +
                 "<Rjct><RjctRsn>SECU</RjctRsn><AddtlInf>Unknown merchant</AddtlInf></Rjct></TermnlMgmtRjctn></Document>";
-            using var responder = new LoopbackResponder(r => r.Path == "/Report" ? (200, rejection) : (404, ""));
+            // The POI host clock answers without a date, so the signature takes the local time.
+            using var responder = new LoopbackResponder(r => r.Path == "/Report" ? (200, rejection) : (200, "{\"Success\":true,\"Data\":{}}"));
 
             TmsProvider.Get(responder.BaseUri, responder.BaseUri, responder.BaseUri).Activate("123456789");
 
@@ -46,6 +99,7 @@ namespace AutoTEF.Tests
             string Sign(byte[] body) => Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(
                 $"{parts[0]}:POST:{responder.BaseUri}Report:{parts[3]}:{parts[2]}:{Convert.ToBase64String(body)}<client-salt>".ToUpper())));
             Assert.Equal("<client-key>", parts[0]);
+            Assert.InRange(DateTimeOffset.Parse(parts[3]), DateTimeOffset.Now.AddMinutes(-1), DateTimeOffset.Now);
             Assert.Equal(Sign(sent.Body), parts[1]);
             Assert.NotEqual(Sign(sent.Body.Concat(new byte[] { 32 }).ToArray()), parts[1]);
         }

@@ -172,7 +172,7 @@ namespace Tms.Sdk.Client
       try
       {
         var dateTimeRequest = new DateTimeRequest(zenvaNia);
-        serverDateTime = poiHostCommunicationClient.GetDateTime(dateTimeRequest);
+        serverDateTime = poiHostCommunicationClient.GetDateTime(dateTimeRequest) ?? DateTime.Now;
       }
       catch (Exception)
       {

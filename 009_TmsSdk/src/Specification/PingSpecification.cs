@@ -35,8 +35,10 @@ namespace Tms.Sdk.Specification
             {
                 throw new ArgumentException("pingRequest.TerminalInfoData.AffiliationCode cannot be empty.");
             }
-            // PlatformData is not null-checked first, so a missing platform throws a
-            // NullReferenceException instead of an argument exception.
+            if (entry.PlatformData == null)
+            {
+                throw new ArgumentNullException("pingRequest.PlatformData");
+            }
             if (string.IsNullOrWhiteSpace(entry.PlatformData.SystemName))
             {
                 throw new ArgumentException("pingRequest.PlatformData.SystemName cannot be empty.");

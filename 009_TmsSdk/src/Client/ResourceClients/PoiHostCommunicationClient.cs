@@ -34,14 +34,11 @@ namespace Tms.Sdk.Client.ResourceClients
       var specification = new DateTimeSpecification();
       specification.IsSatisfiedBy(request);
 
-      // Values are inserted without URL encoding, so reserved characters in them change the query.
-      var uri = $"DateTime?Model={request.Model}&SerialNumber={request.SerialNumber}&AffiliationCode={request.AffiliationCode}&Timezone={request.Timezone}";
+      var uri = $"DateTime?Model={Uri.EscapeDataString(request.Model ?? "")}&SerialNumber={Uri.EscapeDataString(request.SerialNumber ?? "")}&AffiliationCode={Uri.EscapeDataString(request.AffiliationCode ?? "")}&Timezone={Uri.EscapeDataString(request.Timezone ?? "")}";
       var json = httpClient.GetAsJson<OperationResult<DateTimeResponse>>(uri);
 
-      // A failed parse or missing data gives DateTime.MinValue, not null, so the caller's local
-      // time fallback does not apply.
-      DateTime.TryParse(json.Data?.DateTime, out var dateTime);
-      return dateTime;
+      // A failed parse or missing data gives null.
+      return DateTime.TryParse(json.Data?.DateTime, out var dateTime) ? dateTime : (DateTime?)null;
     }
   }
 }

@@ -64,8 +64,10 @@ namespace Tms.Sdk.Common.OperationResult
     {
         public OperationResult()
         {
-            // The parameterless constructor always creates Data, which throws for a string T since
-            // string has no parameterless constructor.
+            // Strings are skipped because Activator cannot build one, leaving Data null.
+            if (typeof(T) == typeof(string))
+                return;
+
             Data = System.Activator.CreateInstance<T>();
         }
 

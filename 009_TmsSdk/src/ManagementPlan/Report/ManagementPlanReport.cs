@@ -12,35 +12,34 @@ namespace Tms.Sdk.ManagementPlan.Report
     internal sealed class ManagementPlanReport : IManagementPlanReport, IReport
     {
         /// <summary>
-        /// Throws if no AIDS action is present, because FirstOrDefault returns null and is then
-        /// dereferenced. The name match is exact and case-sensitive.
+        /// Null if no AIDS action is present. The name match is exact and case-sensitive.
         /// </summary>
         public string AidVersion =>
             WasSuccessful
                 ? Response.Data.ManagementPlanReplacement.DataSet.Content.Action
                     .Where(v => v.DataSetIdentification.Name.Equals("AIDS"))
-                    .FirstOrDefault().DataSetIdentification.Version
+                    .FirstOrDefault()?.DataSetIdentification.Version
                 : null;
 
         public string BinRangeVersion =>
             WasSuccessful
                 ? Response.Data.ManagementPlanReplacement.DataSet.Content.Action
                     .Where(v => v.DataSetIdentification.Name.Equals("BINS"))
-                    .FirstOrDefault().DataSetIdentification.Version
+                    .FirstOrDefault()?.DataSetIdentification.Version
                 : null;
 
         public string CapkVersion =>
             WasSuccessful
                 ? Response.Data.ManagementPlanReplacement.DataSet.Content.Action
                     .Where(v => v.DataSetIdentification.Name.Equals("CAPKS"))
-                    .FirstOrDefault().DataSetIdentification.Version
+                    .FirstOrDefault()?.DataSetIdentification.Version
                 : null;
 
         public string CardBrandVersion =>
             WasSuccessful
                 ? Response.Data.ManagementPlanReplacement.DataSet.Content.Action
                     .Where(v => v.DataSetIdentification.Name.Equals("CARDBRANDS"))
-                    .FirstOrDefault().DataSetIdentification.Version
+                    .FirstOrDefault()?.DataSetIdentification.Version
                 : null;
 
         /// <summary>
