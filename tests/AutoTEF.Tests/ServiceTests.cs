@@ -139,6 +139,10 @@ namespace AutoTEF.Tests
         {
             var (atk, _) = service.Pay(15m);
 
+            // The splits of a cancel are checked as the payment's are: their percentages must make 100.
+            var split = service.Post("api/Cancel", new { acquirerTransactionKey = atk, amount = 15m, splits = new[] { new { amount = 50, splitType = "percentage", recipientIdentification = "R1" } } });
+            Assert.Equal("G001", service.Json(split).GetProperty("ResponseCode").GetString());
+
             Assert.Equal(HttpStatusCode.OK, service.Post("api/Cancel", new { acquirerTransactionKey = atk, amount = 15m }).StatusCode);
             var again = service.Post("api/Cancel", new { acquirerTransactionKey = atk, amount = 15m });
             Assert.Equal(HttpStatusCode.BadRequest, again.StatusCode);

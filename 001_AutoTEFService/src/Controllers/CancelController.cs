@@ -27,7 +27,7 @@ namespace AutoTEF.Service.Controllers
 
             if (!Talvobex.CrossPlatform.CrossPlatformController.IsPdv)
             {
-                var cancellation = _authorization.Cancel(request.AcquirerTransactionKey, request.Amount, null);
+                var cancellation = _authorization.Cancel(request.AcquirerTransactionKey, request.Amount, splits);
 
                 if(cancellation.WasSuccessful)
                 {
@@ -52,7 +52,7 @@ namespace AutoTEF.Service.Controllers
                 case "DEBIT": type = Pinpad.Sdk.Model.TransactionType.DEBIT; break;
             }
 
-            var response = _authorization.Cancel(request.AcquirerTransactionKey, request.Amount, null, type, request.PanMask);
+            var response = _authorization.Cancel(request.AcquirerTransactionKey, request.Amount, splits, type, request.PanMask);
 
             if (response.WasSuccessful)
             {
