@@ -121,7 +121,7 @@ namespace Talvobex.Core
                 Amount = (int)(transaction.Amount * 100),
                 AppId = string.Join("|", Merchant.CompanyName, CrossPlatformController.ConfigurationController.SoftwareHousePartner.Split('*')[0]),
                 Installments = transaction.Installment?.TotalNumberOfPayments ?? 0,
-                InstallmentsType = (int)transaction.Installment?.Type,
+                InstallmentsType = (int?)transaction.Installment?.Type ?? 0,
                 BeginTime = System.DateTime.UtcNow
             };
 
@@ -894,14 +894,14 @@ namespace Talvobex.Core
                 errorCode = 4021;
                 message = "request error.";
                 CrossPlatformController.Logger.Debug("reason - " + httpExc.Message);
-                CrossPlatformController.Logger.Debug("InnerException: " + httpExc.InnerException.Message + ".");
-                CrossPlatformController.Logger.Debug("InnerException: " + httpExc.InnerException.InnerException?.Message + ".");
+                CrossPlatformController.Logger.Debug("InnerException: " + httpExc.InnerException?.Message + ".");
+                CrossPlatformController.Logger.Debug("InnerException: " + httpExc.InnerException?.InnerException?.Message + ".");
             }
             catch (Communication.Sdk.Exceptions.InvalidSerializationException invalidSerializationException)
             {
                 errorCode = 4020;
                 message = "response parse error.";
-                CrossPlatformController.Logger.Debug(invalidSerializationException.Message + "; Inner Message: " + invalidSerializationException.InnerException.Message + "; Inner Exception: " + invalidSerializationException.InnerException.InnerException?.Message + ".");
+                CrossPlatformController.Logger.Debug(invalidSerializationException.Message + "; Inner Message: " + invalidSerializationException.InnerException?.Message + "; Inner Exception: " + invalidSerializationException.InnerException?.InnerException?.Message + ".");
             }
             catch (Exception genericException)
             {
@@ -1286,12 +1286,12 @@ namespace Talvobex.Core
             catch (HttpRequestException httpExc)
             {
                 CrossPlatformController.Logger.Debug("capture reason - " + httpExc.Message);
-                CrossPlatformController.Logger.Debug("capture InnerException: " + httpExc.InnerException.Message + ".");
-                CrossPlatformController.Logger.Debug("capture InnerException: " + httpExc.InnerException.InnerException.Message + ".");
+                CrossPlatformController.Logger.Debug("capture InnerException: " + httpExc.InnerException?.Message + ".");
+                CrossPlatformController.Logger.Debug("capture InnerException: " + httpExc.InnerException?.InnerException?.Message + ".");
             }
             catch (Communication.Sdk.Exceptions.InvalidSerializationException invalidSerializationException)
             {
-                CrossPlatformController.Logger.Debug(invalidSerializationException.Message + "; capture Inner Message: " + invalidSerializationException.InnerException.Message + "; Inner Exception: " + invalidSerializationException.InnerException.InnerException.Message + ".");
+                CrossPlatformController.Logger.Debug(invalidSerializationException.Message + "; capture Inner Message: " + invalidSerializationException.InnerException?.Message + "; Inner Exception: " + invalidSerializationException.InnerException?.InnerException?.Message + ".");
             }
             catch (Exception genericException)
             {
@@ -1592,22 +1592,21 @@ namespace Talvobex.Core
                 Data = new DataEvent { Itk = transaction.InitiatorTransactionKey }
             };
 
-            // The callback writes into the cancellation telemetry entry, while the entry queued at
-            // the end is the reversal one. The event's StatusCode and EndTime are set only if
-            // TryCancel invokes this callback.
-            Action<ITransactionPoiReport> ReportPoiReverseCallback = poiReport =>
+            // TryCancel invokes this callback with the acquirer's answer; errors go to the reversal
+            // telemetry entry queued at the end.
+            Action<Poi.Sdk.Common.Base.IReportBase> ReportPoiReverseCallback = webReport =>
             {
-                if (!poiReport.Success)
+                if (!webReport.WasSuccessful)
                 {
-                    cancellation.Errors.Add(new Error
+                    reversal.Errors.Add(new Error
                     {
                         Time = DateTime.UtcNow,
-                        Code = poiReport.MessageList.Code,
-                        Detail = poiReport.MessageList.Message
+                        Code = webReport.ResponseCode,
+                        Detail = webReport.ResponseReason
                     });
                 }
 
-                reversalEvent.StatusCode = poiReport.MessageList.Code;
+                reversalEvent.StatusCode = webReport.ResponseCode;
                 reversalEvent.EndTime = DateTime.Now;
             };
 
@@ -1633,7 +1632,7 @@ namespace Talvobex.Core
             return reportGeneric;
         }
 
-        private Poi.Sdk.Cancellation.Report.ICancellationReport TryCancel(Poi.Sdk.Cancellation.Entry.CancellationEntry cancellationEntry, int tryCount = 1, Action<ITransactionPoiReport> callbackWebResponse = null)
+        private Poi.Sdk.Cancellation.Report.ICancellationReport TryCancel(Poi.Sdk.Cancellation.Entry.CancellationEntry cancellationEntry, int tryCount = 1, Action<Poi.Sdk.Common.Base.IReportBase> callbackWebResponse = null)
         {
 
             Poi.Sdk.Cancellation.Report.ICancellationReport cancellationReport;
@@ -1647,15 +1646,13 @@ namespace Talvobex.Core
                 CrossPlatformController.Logger.Debug($"Attempt number of Cancellation : '{tryCount}'.");
                 try
                 {
-                    // Only the ATK and amount are taken from the entry here. The public Cancel
-                    // overload builds its own cancellation entry, with its own reason code and
-                    // terminal data, from those two values.
-                    cancellationReport = Cancel(cancellationEntry.AcquirerTransactionKey, cancellationEntry.Amount);
+                    // The prepared entry is sent as it is, with its reason code and its ATK or ITK.
+                    cancellationReport = AuthorizationProvider.Cancel(cancellationEntry, callbackWebResponse);
                 }
                 catch (HttpRequestException e)
                 {
                     CrossPlatformController.Logger.Debug($"Try cancellation count: {tryCount} Error:'{e.Message}'.");
-                    cancellationReport = TryCancel(cancellationEntry, tryCount + 1, null);
+                    cancellationReport = TryCancel(cancellationEntry, tryCount + 1, callbackWebResponse);
                 }
             }
             else

@@ -125,9 +125,8 @@ namespace Talvobex.Core
 
             CrossPlatformController.Logger.Debug("Connection try finished.");
 
-            // Any caller-supplied messages are replaced with defaults, so the pinpadMessages
-            // argument has no effect.
-            pinpadMessages = new DisplayableMessages();
+            // Without caller-supplied messages the defaults are used.
+            pinpadMessages = pinpadMessages ?? new DisplayableMessages();
 
             // Normally already registered by ActivateAndRegister; this only covers callers that
             // pass their own activation report.
@@ -189,8 +188,8 @@ namespace Talvobex.Core
 
             var result = new List<IAuthorizer>();
 
-            // As in GetOneOrFirst, the messages argument is overwritten with defaults.
-            pinpadMessages = new DisplayableMessages();
+            // As in GetOneOrFirst, the defaults stand in for missing messages.
+            pinpadMessages = pinpadMessages ?? new DisplayableMessages();
             // Called for its side effect of preparing the acquirer client; the return value is
             // discarded.
             AcquirerServiceClientProvider.Get(poiUri: UriProvider.AuthorizationUri);

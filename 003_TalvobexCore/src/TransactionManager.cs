@@ -308,7 +308,7 @@ namespace Talvobex.Core
 
                 // For AMEX, listed response reasons map to fixed response codes, e.g. reason
                 // "1007" sends "01"; other reasons use the issuer code.
-                if (aid.ApplicationName.Equals("AMEX") && !string.IsNullOrEmpty(report.ResponseReason))
+                if (aid?.ApplicationName == "AMEX" && !string.IsNullOrEmpty(report.ResponseReason))
                 {
                     switch (report.ResponseReason)
                     {
@@ -340,15 +340,19 @@ namespace Talvobex.Core
 
                 data.IssuerRelatedData = authEmvReport.EmvDataToInject;
 
+                // Without a matching AID no tags are sent.
                 if (report.Card.ReadingMode == CardReadingMode.Chip)
                 {
-                   data.TagsEmvData = aid.TagMandatory?.Trim() + (aid.TagOptional != "0" ? aid.TagOptional : string.Empty);
+                    if (aid?.TagMandatory != "0")
+                    {
+                        data.TagsEmvData = aid?.TagMandatory?.Trim() + (aid?.TagOptional != "0" ? aid?.TagOptional : string.Empty);
+                    }
                 }
                 else if (report.Card.ReadingMode == CardReadingMode.Contactless)
                 {
-                    if (aid.TagMandatoryContactless != "0")
+                    if (aid?.TagMandatoryContactless != "0")
                     {
-                        data.TagsEmvData = aid.TagMandatoryContactless?.Trim() + (aid.TagOptionalContactless != "0" ? aid.TagOptionalContactless : string.Empty);
+                        data.TagsEmvData = aid?.TagMandatoryContactless?.Trim() + (aid?.TagOptionalContactless != "0" ? aid?.TagOptionalContactless : string.Empty);
                     }
                 }
 

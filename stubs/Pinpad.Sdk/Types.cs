@@ -49,9 +49,9 @@ namespace Pinpad.Sdk.Model
         ErrorReadCard = 9,
         InvalidCard = 10,
         NoPIN = 11,
-        Aborted = 12,
-        Timeout = 13,
-        UserCancelled = 14, Cancelled = 14,
+        Timeout = 12,
+        UserCancelled = 13, Cancelled = 13,
+        Aborted = 14,
         ErrorCardblocked = 68
     }
 

@@ -73,7 +73,9 @@ namespace AutoTEF.Tests
         [Fact]
         public void Payment_telemetry_carries_the_partners_first_word_and_the_versions_the_device_provider_joins()
         {
-            var partnered = DeviceProvider.ActivateAndGetOneOrFirst(Merchant, connectionName: DesktopPlatformTests.Port, partnerName: "Acme Pagamentos");
+            var messages = new DisplayableMessages { MainLabel = "Acme|TEF" };
+            var partnered = DeviceProvider.ActivateAndGetOneOrFirst(Merchant, messages, connectionName: DesktopPlatformTests.Port, partnerName: "Acme Pagamentos");
+            Assert.Same(messages, ((ICardPaymentAuthorizer)partnered).PinpadMessages);
             var itk = Guid.NewGuid().ToString("N");
 
             Assert.True(partnered.Authorize(new TransactionEntry(AccountType.Credit, 5m, SingleInstallment, itk), out _).WasSuccessful);
@@ -93,6 +95,10 @@ namespace AutoTEF.Tests
             var declined = provider.Pay(PaymentEntryCard.Create(30m, productCardType: ProductCardType.Credit));
             Assert.False(declined.WasSuccessfull);
             Assert.Equal("1011", declined.ResponseReason);
+            Customer.Presents(pan: null);
+            var unread = provider.Pay(PaymentEntryCard.Create(30m, productCardType: ProductCardType.Credit));
+            Assert.Equal("G999", unread.ResponseCode);
+            Customer.Presents();
 
             var pix = provider.Pay(PaymentEntryPix.Create(8m, "pix@merchant.example", "acc-0001"));
             Assert.True(pix.WasSuccessfull);

@@ -87,6 +87,10 @@ namespace Talvobex.Core.Service
 
             var card = GetCard(entry);
 
+            // A card that could not be read ends the payment with the undefined error.
+            if (card == null)
+                return new ReportPartnerCard(new AuthorizationReport(entry.ToTransactionEntry().ToAuthorizationEntry(null), CardPaymentCode.G999.Name, CardPaymentCode.G999.Descripion));
+
             var pin = GetPassword(entry, card);
 
             var authorizationReport = SendAuthorization(entry, card, pin);
@@ -174,15 +178,19 @@ namespace Talvobex.Core.Service
 
             CrossPlatformController.Logger.Debug($"Initiator Transaction Key: '{authorizationEntry.InitiatorTransactionKey}'.");
 
-            // Stays null when the HTTP request fails, so callers must check for null before
-            // reading the report.
             IAuthorizationReport authorizationReport = null;
 
+            // A failed HTTP request gives a network error and an undefined-error report.
             try
             {
                 authorizationReport = _serviceClient.Authorize(authorizationEntry);
             }
-            catch (HttpRequestException _) { }
+            catch (HttpRequestException httpExc)
+            {
+                CrossPlatformController.Logger.Error($"Authorization request failed: {httpExc.Message}");
+                this.AuthorizationStatus = Transaction.Reports.TypeCode.AuthorizationStatus.NetworkError;
+                authorizationReport = new AuthorizationReport(authorizationEntry, CardPaymentCode.G999.Name, CardPaymentCode.G999.Descripion);
+            }
 
             return authorizationReport;
         }
@@ -212,6 +220,7 @@ namespace Talvobex.Core.Service
                 {
                     CrossPlatformController.Logger.Error("read pin - Denied offline.");
                     CrossPlatformController.Logger.Error(offlineEx.Message);
+                    this.AuthorizationStatus = Transaction.Reports.TypeCode.AuthorizationStatus.NotApproved;
                 }
 
                 switch (status)

@@ -80,9 +80,9 @@ namespace Talvobex.Core.Service
             }
             catch (HttpStatusCodeException exc)
             {
-                // The HTTP status code is mapped straight onto a PixCancelCode value, so codes
-                // must exist in that enumeration for the lookup to work.
-                var status = Enumeration<PixCancelCode>.FromValue((int)exc.StatusCode);
+                // The HTTP status code is mapped straight onto a PixCancelCode value; a code
+                // missing from that enumeration gives G999.
+                var status = Enumeration<PixCancelCode>.FromValue((int)exc.StatusCode) ?? PixCancelCode.G999;
                 CrossPlatformController.Logger.Debug($"Api erro status check. " +
                     $"StatusCode:{status.Value}; Name:{status.Name}; Description:{status.Descripion}");
                 reportPartnerPixCancel = new ReportPartnerPixCancel(entry, status.ToString(), status.Descripion);
@@ -157,7 +157,7 @@ namespace Talvobex.Core.Service
             }
             catch (HttpStatusCodeException exc)
             {
-                var status = Enumeration<PixPaymentCode>.FromValue((int)exc.StatusCode);
+                var status = PixPaymentCode.FromCode((int)exc.StatusCode);
                 CrossPlatformController.Logger.Debug($"Api erro status check. " +
                     $"StatusCode:{status.Value}; Name:{status.Name}; Description:{status.Descripion}");
                 // This branch uses status.Name while the others use ToString, so the code text can
@@ -260,7 +260,7 @@ namespace Talvobex.Core.Service
             }
             catch (HttpStatusCodeException exc)
             {
-                var status = Enumeration<PixStatusCode>.FromValue((int)exc.StatusCode);
+                var status = Enumeration<PixStatusCode>.FromValue((int)exc.StatusCode) ?? PixStatusCode.G999;
                 CrossPlatformController.Logger.Debug($"Api erro status check. " +
                     $"StatusCode:{status.Value}; Name:{status.Name}; Description:{status.Descripion}");
                 reportPartner = new ReportPartnerPixStatus(entry, status.ToString(), status.Descripion);

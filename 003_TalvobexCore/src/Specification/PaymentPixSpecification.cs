@@ -41,8 +41,8 @@ namespace Talvobex.Core.Specification
                 throw new PixKeyCannotBeNullOrEmptyException();
             }
 
-            // A key must be at least 12 characters; a key of exactly 11 characters is rejected.
-            if(entry.PixKey.Length <= 11)
+            // A key must be at least 11 characters, as a personal document key is.
+            if(entry.PixKey.Length < 11)
             {
                 throw new PixKeyCannotBeLessThanElevenChacarters();
             }

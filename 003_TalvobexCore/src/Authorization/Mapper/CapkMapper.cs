@@ -62,7 +62,8 @@ namespace Talvobex.Core.Authorization.Mapper
 
                 var pinpadCapk = new Pinpad.Sdk.CapkTable();
 
-                pinpadCapk.TAB_ACQ.Value = AcquirerNumberForIPP320;
+                pinpadCapk.TAB_ACQ.Value = PinpadModel.Contains(IngenicoIPP320Model) && SpecVersion.Contains(BC108SpecVersion) ?
+                    AcquirerNumberForIPP320 : capk.AcquirerNumber;
                 pinpadCapk.TAB_RECIDX.Value = capk.CapkIndexInTable;
                 pinpadCapk.T2_RID.Value = new HexadecimalData(capk.RecordedIdentification);
                 pinpadCapk.T2_CAPKIDX.Value = new HexadecimalData(capk.CapkIndex);

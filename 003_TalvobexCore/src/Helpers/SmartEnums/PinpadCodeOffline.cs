@@ -12,8 +12,7 @@ namespace Talvobex.Core.Helpers.SmartEnums
         public AbecsResponseStatus AbecsStatus { get; }
 
         /// <summary>
-        /// The constructor is public, but only the static fields are registered. Instances created
-        /// elsewhere never appear in GetAll and make FromValue throw.
+        /// The constructor is public, and each instance registers itself, as the static fields do.
         /// </summary>
         public PinpadCodeOffline(AbecsResponseStatus abecsStatus, string name, string value) : base(name, value)
         {

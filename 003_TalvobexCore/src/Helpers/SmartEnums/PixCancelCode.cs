@@ -3,7 +3,7 @@ namespace Talvobex.Core.Helpers.SmartEnums
     /// <summary>
     /// Codes follow the HTTP status numbers; the D prefix marks bank-side request errors, and the G
     /// prefix marks general errors shared with the other Pix code sets. There is no FromCode here,
-    /// so FromValue returns null for an unknown status.
+    /// so FromValue returns null for an unknown status and callers fall back to G999.
     /// </summary>
     public sealed class PixCancelCode : Enumeration<PixCancelCode>
     {

@@ -2,7 +2,7 @@ namespace Talvobex.Core.Helpers.SmartEnums
 {
     /// <summary>
     /// The constructor is private, so the members below are the full set. There is no FromCode
-    /// here, so FromValue returns null for an unknown status and callers must handle that.
+    /// here, so FromValue returns null for an unknown status and callers fall back to G999.
     /// </summary>
     public sealed class PixStatusCode : Enumeration<PixStatusCode>
     {

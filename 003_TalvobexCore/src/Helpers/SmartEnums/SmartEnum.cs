@@ -19,16 +19,19 @@ namespace Talvobex.Core.Helpers.SmartEnums
         static SmartEnum()
         {
             // This assumes every public static field holds a TEnum. A field of any other type
-            // makes the cast throw inside the type initializer.
+            // makes the cast throw inside the type initializer. A field still null here (its type
+            // is being initialized) registers itself when it is built.
             var allTypes = typeof(TEnum).GetFields(BindingFlags.Public | BindingFlags.Static);
             foreach (var type in allTypes)
-                Register((TEnum)type.GetValue(null));
+                if (type.GetValue(null) != null)
+                    Register((TEnum)type.GetValue(null));
         }
 
         protected SmartEnum(string name, TValue value)
         {
             Value = value;
             Name = name;
+            Register((TEnum)this);
         }
 
         /// <summary>

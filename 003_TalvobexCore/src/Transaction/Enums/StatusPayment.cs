@@ -8,8 +8,8 @@ namespace Talvobex.Core.Transaction.Enums
     public enum StatusPayment
     {
         Unknown = 0,
-        [EnumMember(Value = "ATIVA")] Active = 0,
-        [EnumMember(Value = "CONCLUIDA")] Completed,
+        [EnumMember(Value = "ATIVA")] Active = 4,
+        [EnumMember(Value = "CONCLUIDA")] Completed = 1,
         [EnumMember(Value = "EXPIRED")] Expired,
         [EnumMember(Value = "TIMEOUT")] Timeout
     }
