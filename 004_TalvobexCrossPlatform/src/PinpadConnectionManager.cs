@@ -88,16 +88,19 @@ namespace Talvobex.CrossPlatform
 
 
         /// <summary>
-        /// Takes no lock, so a concurrent create or release can change the list while it is being
-        /// enumerated.
+        /// Takes the same lock as create and release, so the list does not change while it is
+        /// being enumerated.
         /// </summary>
         public static string[] GetActivePinpadConnectionList()
         {
             var names = new List<string> { };
 
-            foreach (IPinpadConnection pinpadConnection in PinpadConnectionCollection)
+            lock (PinpadConnectionCollection)
             {
-                names.Add(pinpadConnection.ConnectionName);
+                foreach (IPinpadConnection pinpadConnection in PinpadConnectionCollection)
+                {
+                    names.Add(pinpadConnection.ConnectionName);
+                }
             }
 
             return names.ToArray();
