@@ -43,10 +43,13 @@ namespace Talvobex.Platform.Desktop
 					// This refills IpAddressesFound, so the membership check below sees only hosts
 					// that answered this sweep.
 					PingAllAddressesFromGateway(gatewayAddress);
-					if (!IpAddressesFound.Contains(IPAddress.Parse(connectionName)))
-                    {
-                        return null;
-                    }
+					lock (IpAddressesFound)
+					{
+						if (!IpAddressesFound.Contains(IPAddress.Parse(connectionName)))
+						{
+							return null;
+						}
+					}
                     return GetAPinpadByConnectionName(connectionName, zenvaNia);
 				}
 			}
@@ -180,14 +183,17 @@ namespace Talvobex.Platform.Desktop
         private void PingAllAddressesFromGateway(string gatewayAddress)
         {
             // Results from an earlier sweep are discarded first.
-            IpAddressesFound.Clear();
+            lock (IpAddressesFound)
+                IpAddressesFound.Clear();
 			for (int i = MinimumIpNumber; i < MaximumIpNumber; i++)
 			{
 				string ipAddress = "." + i.ToString();
-				using (Ping pingSender = new Ping())
+				// Each Ping raises PingCompleted once its reply or failure arrives, and is disposed
+				// there.
+				Ping pingSender = new Ping();
 				{
 					pingSender.PingCompleted += PingCompleted;
-					pingSender.SendPingAsync(IPAddress.Parse(gatewayAddress + ipAddress));
+					pingSender.SendAsync(IPAddress.Parse(gatewayAddress + ipAddress), null);
 					// The pings are asynchronous, so the pause spaces out the sends. Replies that
 					// arrive after the loop ends can still be added by PingCompleted.
 					Thread.Sleep(40);
@@ -198,10 +204,13 @@ namespace Talvobex.Platform.Desktop
         private void PingCompleted(object sender, PingCompletedEventArgs e)
         {
             // Only successful replies count, so hosts that time out or are unreachable are never
-            // probed as pinpads.
-            if (e.Reply.Status == IPStatus.Success && e.Reply.Address != null)
+            // probed as pinpads. A failed or cancelled ping has no reply. Replies arrive on other
+            // threads, so the list is changed and read under its lock.
+            ((Ping)sender).Dispose();
+            if (e.Reply?.Status == IPStatus.Success && e.Reply.Address != null)
             {
-                IpAddressesFound.Add((e.Reply.Address));
+                lock (IpAddressesFound)
+                    IpAddressesFound.Add((e.Reply.Address));
             }
         }
         
@@ -278,13 +287,16 @@ namespace Talvobex.Platform.Desktop
             ICollection<IPinpadConnection> pinpadCollection = new List<IPinpadConnection>();
             List<Task> tasks = new List<Task>();
 
-            // The callback runs after every probe task has been started, so WaitAny always has
-            // tasks to wait on.
+            // The callback runs after every probe task has been started; the wait ends when a
+            // pinpad is collected or no probe is left running.
             SetupWifiSearch(pinpadCollection, tasks, zenvaNia, () =>
             {
                 do
                 {
-                    Task.WaitAny(tasks.ToArray());
+                    var running = tasks.Where(t => !t.IsCompleted).ToArray();
+                    if (running.Length == 0)
+                        break;
+                    Task.WaitAny(running);
                 } while (pinpadCollection.Count() == 0);
             });
 
@@ -338,10 +350,9 @@ namespace Talvobex.Platform.Desktop
                     if (devicePinpad != null)
                     {
                         // Later successful probes close their pinpad connection, so only the first
-                        // one stays connected.
-                        if (pinpad == null)
+                        // one stays connected; the first is taken atomically.
+                        if (Interlocked.CompareExchange(ref pinpad, devicePinpad, null) == null)
                         {
-                            pinpad = devicePinpad;
                             pinpadFound.Set();
                         }
                         else
@@ -445,7 +456,11 @@ namespace Talvobex.Platform.Desktop
             {
                 PingAllAddressesFromGateway(gatewayAddress);
 
-                foreach(var ip in IpAddressesFound)
+                IPAddress[] answered;
+                lock (IpAddressesFound)
+                    answered = IpAddressesFound.ToArray();
+
+                foreach(var ip in answered)
                 {
                     Task task = new Task(() =>
                     {

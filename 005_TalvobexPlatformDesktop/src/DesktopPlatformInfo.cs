@@ -7,10 +7,7 @@ namespace Talvobex.Platform.Desktop
     {
         public bool? IsUserInteractive => (Environment.UserInteractive);
         public string OperationSystemName => (Environment.OSVersion.ToString());
-        /// <summary>
-        /// This is the CLR runtime version, not the operating system version.
-        /// </summary>
-        public string OperationSystemVersion => Environment.Version.ToString();
+        public string OperationSystemVersion => Environment.OSVersion.Version.ToString();
         public uint ProcessorCount => (uint)(Environment.ProcessorCount);
         /// <summary>
         /// Reports the operating system bitness, not the bitness of the current process.

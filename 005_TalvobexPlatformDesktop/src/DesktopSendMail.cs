@@ -32,11 +32,11 @@ namespace Talvobex.Platform.Desktop
         {
             // A new client is built for each send, so changing the settings affects only later
             // calls.
-            SmtpClient client = new SmtpClient(URL, Port);
+            using SmtpClient client = new SmtpClient(URL, Port);
             client.Credentials = Credentials;
             client.EnableSsl = EnableSsl;
            
-            MailMessage mailMessage = new MailMessage();
+            using MailMessage mailMessage = new MailMessage();
             mailMessage.From = new MailAddress(FromEmail);
             mailMessage.To.Add(ToEmail);
             mailMessage.Subject = Subject;

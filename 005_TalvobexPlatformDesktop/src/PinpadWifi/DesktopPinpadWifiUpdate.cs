@@ -10,6 +10,7 @@ using PoiDownloadManager.Sdk.Model.Entry;
 using PoiDownloadManager.Sdk.Model.Report;
 using Talvobex.Platform.Desktop.Resources;
 using Talvobex.Platform.Desktop.PinpadWifi;
+using Talvobex.CrossPlatform;
 
 namespace Talvobex.Platform.Desktop.PinpadWifi
 {
@@ -115,8 +116,9 @@ namespace Talvobex.Platform.Desktop.PinpadWifi
                 }
                 return true;
             }
-            catch(Exception)
+            catch(Exception ex)
             {
+                CrossPlatformController.Logger.Error(ex);
             }
             return false;
         }
