@@ -10,6 +10,10 @@ using System.Xml.Linq;
 using Communication.Sdk.Extensions;
 using Communication.Sdk.HttpCommunication;
 using Communication.Sdk.Serialization;
+using Pix.Sdk.Domain;
+using Pix.Sdk.Report;
+using Pix.Sdk.Services.Request;
+using Pix.Sdk.Services.Response;
 using Tms.Sdk.Client;
 using Tms.Sdk.Common.Tags;
 using Tms.Sdk.ManagementPlan;
@@ -51,6 +55,19 @@ namespace AutoTEF.Tests
 
             Assert.Equal("7", report.AidVersion);
             Assert.Null(report.CardBrandVersion);
+        }
+
+        [Fact]
+        public void Pix_charge_carries_its_additional_information_and_a_refund_succeeds_only_when_the_bank_takes_it()
+        {
+            var charge = new CreatePixEntry { PixKey = "pix@merchant.example", Amount = 12.5m, Message = "pedido", AccountId = "acc-0001" };
+            charge.AddInformation("pedido", "1");
+            var information = ((PaymentPixRequest)charge.GetRequest()).AdditionalInformation.Single();
+            Assert.Equal(("pedido", "1"), (information.Name, information.Value));
+
+            var refund = new GiveBackPixRequest(new GiveBackPixEntry { TransactionId = "tx1", EndTwoEndIdentification = "E1", Amount = 1m, AccountId = "acc-0001" });
+            Assert.Equal("0000", new GiveBackPixReport(refund, new GiveBackPixResponse { Status = "DEVOLVIDO" }).ResponseCode);
+            Assert.False(new GiveBackPixReport(refund, new GiveBackPixResponse { Status = "NAO_REALIZADO" }).WasSuccessful);
         }
 
         [DataContract]

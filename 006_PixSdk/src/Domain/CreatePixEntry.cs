@@ -12,9 +12,9 @@ namespace Pix.Sdk.Domain
         public string Message { get; set; } = string.Empty;
 
         /// <summary>
-        /// Collected here but never passed into the request.
+        /// Collected here and copied into the request.
         /// </summary>
-        private Dictionary<string, string> _additionalInformation = new Dictionary<string, string>();
+        internal Dictionary<string, string> _additionalInformation = new Dictionary<string, string>();
 
         public void AddInformation(string fieldName, string fieldValue)
         {

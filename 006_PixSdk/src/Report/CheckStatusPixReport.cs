@@ -31,8 +31,7 @@ namespace Pix.Sdk.Report
         {
             get
             {
-                // Checks Calendar but then reads Amount, which can still be null.
-                if (response != null && response.Calendar != null)
+                if (response != null && response.Amount != null)
                     return decimal.Parse(response.Amount.Origin, CultureInfo.InvariantCulture);
 
                 return decimal.Zero;

@@ -32,9 +32,9 @@ namespace Pix.Sdk.Report
         {
             get
             {
-                // Only "EM_PROCESSAMENTO" counts as success and maps to RemovedByPsp; "DEVOLVIDO"
-                // and every other value map to Unknown.
-                if (response.Status == "EM_PROCESSAMENTO")
+                // "EM_PROCESSAMENTO" and the completed "DEVOLVIDO" count as success and map to
+                // RemovedByPsp; every other value, or no reply, maps to Unknown.
+                if (response?.Status == "EM_PROCESSAMENTO" || response?.Status == "DEVOLVIDO")
                     return StatusType.RemovedByPsp;
 
                 return StatusType.Unknown;
@@ -63,10 +63,9 @@ namespace Pix.Sdk.Report
             }
         }
 
-        /// <summary>
-        /// Taken from the request, so WasSuccessful only reflects the caller's input.
-        /// </summary>
         public override string TransactionId => request.TransactionId;
+
+        public override bool WasSuccessful => base.WasSuccessful && Status == StatusType.RemovedByPsp;
 
         public string EndTwoEndIdentification => request.EndTwoEndIdentification;
     }

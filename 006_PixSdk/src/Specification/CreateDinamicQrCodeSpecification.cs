@@ -51,8 +51,12 @@ namespace Pix.Sdk.Specification
                 throw new ArgumentException("Key cannot be null");
             }
 
-            // Amount is read but never checked, so zero or negative amounts are not rejected here.
             var amount = entry.Amount;
+
+            if (amount <= 0)
+            {
+                throw new ArgumentException("Amount cannot be equal to or less than zero");
+            }
 
             if (entry.TransactionId == null)
             {

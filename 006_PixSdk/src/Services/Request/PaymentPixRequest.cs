@@ -3,6 +3,7 @@ using Pix.Sdk.Services.Interfaces;
 using Pix.Sdk.Services.Structure;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Runtime.Serialization;
 
 namespace Pix.Sdk.Services.Request
@@ -22,8 +23,7 @@ namespace Pix.Sdk.Services.Request
         [DataMember(Name = "calendario", IsRequired = true)]
         public CalendarStructure Calendar { get; set; } = new CalendarStructure();
         /// <summary>
-        /// Always sent as an empty list; entries added through CreatePixEntry.AddInformation are
-        /// not copied here.
+        /// The entries added through CreatePixEntry.AddInformation.
         /// </summary>
         [DataMember(Name = "infoAdicionais")]
         public List<AdditionalInformationStructure> AdditionalInformation { get; set; } = new List<AdditionalInformationStructure>();
@@ -37,6 +37,7 @@ namespace Pix.Sdk.Services.Request
             };
             PixKey = entry.PixKey;
             Message = entry.Message;
+            AdditionalInformation = entry._additionalInformation.Select(i => new AdditionalInformationStructure { Name = i.Key, Value = i.Value }).ToList();
         }
     }
 }
