@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
@@ -14,6 +15,11 @@ using Pix.Sdk.Domain;
 using Pix.Sdk.Report;
 using Pix.Sdk.Services.Request;
 using Pix.Sdk.Services.Response;
+using Poi.Sdk.Specification;
+using Poi.Sdk.TransactionStatus;
+using Poi.Sdk.TransactionStatus.Entry;
+using Poi.Sdk.TransactionStatus.Report;
+using Poi.Sdk.TransactionStatus.Tag;
 using Tms.Sdk.Client;
 using Tms.Sdk.Common.Tags;
 using Tms.Sdk.ManagementPlan;
@@ -68,6 +74,29 @@ namespace AutoTEF.Tests
             var refund = new GiveBackPixRequest(new GiveBackPixEntry { TransactionId = "tx1", EndTwoEndIdentification = "E1", Amount = 1m, AccountId = "acc-0001" });
             Assert.Equal("0000", new GiveBackPixReport(refund, new GiveBackPixResponse { Status = "DEVOLVIDO" }).ResponseCode);
             Assert.False(new GiveBackPixReport(refund, new GiveBackPixResponse { Status = "NAO_REALIZADO" }).WasSuccessful);
+        }
+
+        [Fact]
+        public void Poi_status_request_asks_for_each_key_and_its_report_reads_the_amount_with_a_dot()
+        {
+            new TransactionStatusReportSpecification().IsSatisfiedBy(new TransactionStatusReportEntry { SaleAffiliationKey = "SAK1", InitiatorTransactionKey = new List<string> { "ITK-1" } });
+            var entry = new TransactionStatusReportEntry { SaleAffiliationKey = "SAK1", AcquirerTransactionKey = new List<string> { "ATK-1", "ATK-2" }, InitiatorTransactionKey = new List<string>() };
+            var xml = new TransactionStatusReportRequest(entry).GetAsIso20022RawXml();
+            Assert.Contains("ATK-1", xml);
+            Assert.Contains("ATK-2", xml);
+
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
+            try
+            {
+                var report = new AuthorizationStatusReport(new Poi.Sdk.TransactionStatus.Tag.Authorization { OrgnlAmt = "12.50" }, new Summary { Instlmt = new InstallmentTransaction() });
+                Assert.Equal(12.50m, report.Amount);
+                Assert.Null(report.DateTime);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [DataContract]

@@ -104,8 +104,10 @@ namespace Poi.Sdk.Client
 
             var cancellationReportCollection = new Collection<ITransactionReport>();
             if (response != null) {
-              // A rejection reply has no transaction data, so this dereference throws rather than
-              // returning reports.
+              // A rejection reply has no transaction data and gives one report with the rejection.
+              if (response.TransactionData == null)
+                  cancellationReportCollection.Add(new TransactionStatusReport(request, response, 0));
+              else
               for (int i = 0; i < response.TransactionData.TransactionStsRptResponse.Transactions.Count; i++)
                 {
                     cancellationReportCollection.Add(new TransactionStatusReport(request, response, i));

@@ -81,9 +81,8 @@ namespace Poi.Sdk.Completion
             Data.CompletionAdvice.Transaction.TransactionDetails = new TransactionDetails();
             // The currency is fixed, whatever the entry holds.
             Data.CompletionAdvice.Transaction.TransactionDetails.Currency = "986";
-            // Amount is sent in minor units, so 10.50 becomes "1050". "0.##" keeps up to two
-            // decimals if the input has more.
-            Data.CompletionAdvice.Transaction.TransactionDetails.TotalAmount = (Entry.Amount * 100).ToString("0.##");
+            // Amount is sent as a whole number of minor units, so 10.50 becomes "1050".
+            Data.CompletionAdvice.Transaction.TransactionDetails.TotalAmount = (Entry.Amount * 100).ToString("0", System.Globalization.CultureInfo.InvariantCulture);
             Data.CompletionAdvice.Transaction.TransactionDetails.ICCRelatedData = Entry.EmvData;
 
             Data.CompletionAdvice.Transaction.TransactionIdentification = new TransactionIdentificationData();

@@ -9,9 +9,9 @@ namespace Poi.Sdk.Rejection
     {
         public static string GetXmlEnumValue(this RejectionReason self)
         {
-            // Assumes every member carries XmlEnum, and throws if one does not.
+            // A member without XmlEnum, such as Undefined, gives its own name.
             var attributes = typeof(RejectionReason).GetMember(self.ToString())[0].GetCustomAttributes(typeof(XmlEnumAttribute), false);
-            return ((XmlEnumAttribute)attributes[0]).Name;
+            return attributes.Length > 0 ? ((XmlEnumAttribute)attributes[0]).Name : self.ToString();
         }
     }
 }

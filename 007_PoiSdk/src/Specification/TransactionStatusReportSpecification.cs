@@ -35,9 +35,8 @@ namespace Poi.Sdk.Specification
                 throw new ArgumentException("Invalid arguments received. Check your Sale Affiliation Key (SAK). ");
             }
 
-            // Both key collections are read through Count, so either one being null throws
-            // NullReferenceException, not ArgumentException.
-            if (entry.AcquirerTransactionKey.Count == 0 && entry.InitiatorTransactionKey.Count == 0)
+            // An unset key collection counts as empty.
+            if ((entry.AcquirerTransactionKey?.Count ?? 0) == 0 && (entry.InitiatorTransactionKey?.Count ?? 0) == 0)
             {
                 throw new ArgumentException("Invalid arguments received. Check the Acquirer Transaction Key (ATK) or Initiator Transaction Key (ITK) - Both can't be null at the same request.");
             }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Xml.Serialization;
 using Poi.Sdk.Authorization.Tag;
 using Poi.Sdk.Common.Base;
@@ -53,11 +55,9 @@ namespace Poi.Sdk.TransactionStatus
             Data.TxStsRpt.TransactionCollection = new Collection<TransactionSts>();
 
             // Acquirer keys take priority: the initiator keys are used only when the acquirer key
-            // list is empty. Both lists must be non-null.
-            if (Entry.AcquirerTransactionKey.Count > 0)
-                Data.TxStsRpt.TransactionCollection.Add(CreateTransactionATK());
-            else
-                Data.TxStsRpt.TransactionCollection.Add(CreateTransactionITK());
+            // list is empty or unset. Each key gets its own transaction.
+            foreach (var transactionSts in Entry.AcquirerTransactionKey?.Count > 0 ? CreateTransactionATK() : CreateTransactionITK())
+                Data.TxStsRpt.TransactionCollection.Add(transactionSts);
         }
 
         /// <summary>
@@ -70,49 +70,45 @@ namespace Poi.Sdk.TransactionStatus
             Data.HeaderTransaction.MessageFunction = MessageFunctionCode.TransactionStatusReportRequest;
             Data.HeaderTransaction.ProtocolVersion = "2.0";
             // Local time without offset or fractional seconds, for example 2024-05-01T14:03:09.
-            Data.HeaderTransaction.CreationDateTime = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+            Data.HeaderTransaction.CreationDateTime = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
         /// Asks for both the operations and the summary of the transaction, identified by acquirer
         /// key, with the initiator key sent empty.
         /// </summary>
-        private TransactionSts CreateTransactionATK()
+        private IEnumerable<TransactionSts> CreateTransactionATK()
         {
-            var transactionSts = new TransactionSts();
-
             foreach (var rcptTxId in Entry.AcquirerTransactionKey)
             {
+                var transactionSts = new TransactionSts();
                 transactionSts.TxRpt = new Collection<TransactionStatus.TypeCode.TransactionReportType>();
                 transactionSts.TxRpt.Add(TransactionStatus.TypeCode.TransactionReportType.OPRS);
                 transactionSts.TxRpt.Add(TransactionStatus.TypeCode.TransactionReportType.SUMM);
                 transactionSts.OrgnlTx = new OrgnlTx();
                 transactionSts.OrgnlTx.RcptTxId = rcptTxId;
                 transactionSts.OrgnlTx.InitrTxId = string.Empty;
+                yield return transactionSts;
             }
-
-            return transactionSts;
         }
 
         /// <summary>
         /// Same as the acquirer-key request, but identified by initiator key, with the acquirer key
         /// sent empty.
         /// </summary>
-        private TransactionSts CreateTransactionITK()
+        private IEnumerable<TransactionSts> CreateTransactionITK()
         {
-            var transactionSts = new TransactionSts();
-
             foreach (var InitrTxId in Entry.InitiatorTransactionKey)
             {
+                var transactionSts = new TransactionSts();
                 transactionSts.TxRpt = new Collection<TransactionStatus.TypeCode.TransactionReportType>();
                 transactionSts.TxRpt.Add(TransactionStatus.TypeCode.TransactionReportType.OPRS);
                 transactionSts.TxRpt.Add(TransactionStatus.TypeCode.TransactionReportType.SUMM);
                 transactionSts.OrgnlTx = new OrgnlTx();
                 transactionSts.OrgnlTx.RcptTxId = string.Empty;
                 transactionSts.OrgnlTx.InitrTxId = InitrTxId;
+                yield return transactionSts;
             }
-
-            return transactionSts;
         }
     }
 

@@ -86,7 +86,7 @@ namespace Poi.Sdk.Authorization.Report
             Request?.Data.AuthorisationRequest.Transaction.TransactionDetails.AccountType ??
             TransactionEntry?.TransactionType ?? AccountType.Undefined;
 
-        public AccountFunctionSourceType AccountFunctionSource => Response?.AuthorisationData.AuthorisationResponse.Transaction.TransactionDetails.AccountFunctionSourceType ?? AccountFunctionSourceType.Undefined;
+        public AccountFunctionSourceType AccountFunctionSource => Response?.AuthorisationData?.AuthorisationResponse?.Transaction?.TransactionDetails?.AccountFunctionSourceType ?? AccountFunctionSourceType.Undefined;
 
         public IPaperReceipt Receipt { get; private set; }
 
@@ -206,10 +206,11 @@ namespace Poi.Sdk.Authorization.Report
             {
                 if (Response != null)
                 {
-                    // Every non-successful response, rejected or declined, is treated as a
-                    // technical error and then reported as Declined below.
-                    var status = WasSuccessful
-                        ? Response.AuthorisationData.AuthorisationResponse.TransactionResponse.AuthorisationResult.ResponseToAuthorisation.Response
+                    // A rejection, or a response without an authorisation result, is treated as a
+                    // technical error and then reported as Declined below; any other result,
+                    // partial approval included, is reported as it came.
+                    var status = Response.RejectionData == null
+                        ? GetResponseToAuthorization()?.Response ?? TypeCode.ResponseCode.TechnicalError
                         : TypeCode.ResponseCode.TechnicalError;
 
                     if (status == TypeCode.ResponseCode.Undefined || status == TypeCode.ResponseCode.TechnicalError)
@@ -327,11 +328,11 @@ namespace Poi.Sdk.Authorization.Report
             receipt.SetInitialTransactionData(InitiatorTransactionKey, Amount, Installment, TransactionType);
             receipt.SetConclusionTransactionData(AcquirerTransactionKey, AvailableBalance, AuthorisationCode, RetrievalReferenceNumber, DateTime, AccountFunctionSource == AccountFunctionSourceType.Prepaid);
 
-            if (Response != null)
+            var actions = Response?.AuthorisationData?.AuthorisationResponse?.TransactionResponse?.Action;
+            if (actions != null)
             {
-                // Same last-one-wins rule as MessageDisplay, but assumes the full response chain
-                // is present.
-                foreach (var action in Response.AuthorisationData.AuthorisationResponse.TransactionResponse.Action.ToArray())
+                // Same last-one-wins rule as MessageDisplay; a reply without actions has none.
+                foreach (var action in actions.ToArray())
                 {
                     if (action.ActionType == ActionTypeCode.DisplayMessage && action.MessageToPresent.MessageDestination == UserInterfaceCode.MerchantDisplay)
                         receipt.MessageDisplay = action.MessageToPresent.MessageContent;

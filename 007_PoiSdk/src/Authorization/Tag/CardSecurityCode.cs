@@ -7,7 +7,7 @@ namespace Poi.Sdk.Authorization.Tag
     /// </summary>
     public sealed class CardSecurityCode
     {
-        [XmlElement("CardSctyCd")]
+        [XmlElement("CSCVal")]
         public string CSCValue { get; set; }
     }
 }

@@ -18,7 +18,8 @@ namespace Poi.Sdk.Common.Base
             printText.AppendLine(PadBoth(receipt.MerchantName ?? "", 31, ' '));
             printText.AppendLine(PadBoth(receipt.MerchantDocument ?? "", 31, ' '));
             // Null address parts turn into empty text between the commas.
-            printText.AppendLine(BreakLine(receipt.MerchantAddress + ", " + receipt.MerchantCity + ", " + receipt.MerchantZipCode, 31, true));
+            // A wrapped address already ends in a line break.
+            printText.AppendLine(BreakLine(receipt.MerchantAddress + ", " + receipt.MerchantCity + ", " + receipt.MerchantZipCode, 31, true).TrimEnd('\r', '\n'));
             printText.AppendLine("[[VIA]]");
 
             printText.AppendLine("[[PRODUCTLABEL]]");

@@ -69,8 +69,8 @@ namespace Poi.Sdk.Completion.Report
             get
             {
                 // Approved only when there is no rejection and the completion response is
-                // Approved. Missing completion data throws here.
-                if (Response != null && Response.RejectionData == null && Response.CompletionData.CompletionAdviceResponse.Transaction.Response == Authorization.TypeCode.ResponseCode.Approved)
+                // Approved; a reply without completion data is not.
+                if (Response != null && Response.RejectionData == null && Response.CompletionData?.CompletionAdviceResponse?.Transaction?.Response == Authorization.TypeCode.ResponseCode.Approved)
                     return true;
                 return false;
             }

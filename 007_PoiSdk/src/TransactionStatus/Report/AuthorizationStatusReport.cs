@@ -32,9 +32,9 @@ namespace Poi.Sdk.TransactionStatus.Report
         {
             get
             {
-                // The amount is parsed with current culture settings; unparseable text gives 0,
-                // not null.
-                if (decimal.TryParse(Authorization.OrgnlAmt, out var result))
+                // The amount is parsed with a dot as decimal separator, as in the other reports;
+                // unparseable text gives 0, not null.
+                if (decimal.TryParse(Authorization.OrgnlAmt, System.Globalization.NumberStyles.Any, new System.Globalization.NumberFormatInfo() { NumberDecimalSeparator = "." }, out var result))
                     return result;
                 
                 return 0;
@@ -45,8 +45,7 @@ namespace Poi.Sdk.TransactionStatus.Report
         {
             get
             {
-                System.DateTime.TryParse(Authorization.AcqrrDtTm, out var result);
-                return result;
+                return System.DateTime.TryParse(Authorization.AcqrrDtTm, out var result) ? result : (DateTime?)null;
             }
         }
 

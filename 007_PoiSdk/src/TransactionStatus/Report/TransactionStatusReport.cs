@@ -315,14 +315,18 @@ namespace Poi.Sdk.TransactionStatus.Report
         public string Enconding { get; set; }
 
         /// <summary>
-        /// The response must hold a transaction list, and the index must lie within it, or the
-        /// lookup throws.
+        /// A successful response must hold a transaction list, and the index must lie within it,
+        /// or the lookup throws.
         /// </summary>
         public TransactionStatusReport(TransactionStatusReportRequest request, AbstractResponse response, int transactionIndex)
         {
             Request = request;
             Response = response;
             TransactionIndex = transactionIndex;
+            // A rejected or missing response has no summary and an empty history.
+            History = new Collection<IReport>();
+            if (!WasSuccessful)
+                return;
             // The summary is cached once; all later properties read this copy.
             Summary = Response.TransactionData.TransactionStsRptResponse.Transactions[TransactionIndex].Summary;
             // The summary is set before the history is built, so each history entry shares it.

@@ -30,7 +30,7 @@ namespace Tms.Sdk.Common.Base
         /// </summary>
         public virtual string GetAsIso20022RawJson()
         {
-            return System.Text.Json.JsonSerializer.Serialize(this, (System.Text.Json.JsonSerializerOptions)null);
+            return System.Text.Json.JsonSerializer.Serialize(this, GetType(), (System.Text.Json.JsonSerializerOptions)null);
         }
     }
 }
