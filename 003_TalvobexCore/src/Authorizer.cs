@@ -300,7 +300,7 @@ namespace Talvobex.Core
                             {
                                 Time = DateTime.UtcNow,
                                 Code = "TVR",
-                                Detail = $"{tvrMessage}"
+                                Detail = string.Join("; ", tvrMessage)
                             });
                         }
 

@@ -56,7 +56,7 @@ namespace Talvobex.Core
         {
             CrossPlatformController.Logger.Debug($"Activating ZenvaNia '{zenvaNia}'.");
             // Throws before any pinpad work if the code is empty or activation fails.
-            var merchantInfo = ActivateAndRegister(zenvaNia, partnerName: partnerName);
+            var merchantInfo = ActivateAndRegister(zenvaNia, merchantEmail, partnerName: partnerName);
 
             CrossPlatformController.Logger.Debug($"Activation success status: '{merchantInfo.WasSuccessful}'.");
             CrossPlatformController.Logger.Debug($"Trying to connect to the first pinpad in the machine. ConnectionName: '{connectionName}' // EnableWifi: '{enableWifi}' // MerchantEmail: '{merchantEmail}'.");
@@ -79,7 +79,7 @@ namespace Talvobex.Core
             string zenvaNia, string partnerName, string connectionName = null, bool enableWifi = false, string merchantEmail = null)
         {
             CrossPlatformController.Logger.Debug($"Activating ZenvaNia '{zenvaNia}'.");
-            var merchantInfo = ActivateAndRegister(zenvaNia, partnerName: partnerName);
+            var merchantInfo = ActivateAndRegister(zenvaNia, merchantEmail, partnerName: partnerName);
 
             var pinpad = GetPinpad(
                 merchantInfo,
@@ -230,7 +230,7 @@ namespace Talvobex.Core
                 throw new InvalidZenvaNiaException(null);
             }
 
-            // No caller passes email, so the activation receipt is never sent from this class.
+            // The activation receipt is mailed only when the caller gives the merchant's email.
             if (email != null)
             {
                 activation.SendActivationReceipt(email);

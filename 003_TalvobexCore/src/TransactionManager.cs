@@ -397,14 +397,14 @@ namespace Talvobex.Core
 
         public Tuple<ICollection<Aid>, ICollection<Capk>> DownloadTablesForEdition()
         {
-            var tblHandler = new TableUpdateHandler(this.Pinpad);
+            using var tblHandler = new TableUpdateHandler(this.Pinpad);
 
             return tblHandler.DownloadTableForEdition(SaleAffiliationKey);
         }
 
         public void SaveTablesEdited(Tuple<ICollection<Aid>, ICollection<Capk>> tables)
         {
-            var tblHandler = new TableUpdateHandler(this.Pinpad);
+            using var tblHandler = new TableUpdateHandler(this.Pinpad);
 
             tblHandler.InjectTablesEdited(tables);
 

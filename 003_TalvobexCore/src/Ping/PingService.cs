@@ -41,8 +41,8 @@ namespace Talvobex.Core.Ping
         }
 
         /// <summary>
-        /// The loop runs until the thread is killed. An HttpRequestException from Ping ends it
-        /// silently, and no further pings are sent until Start is called again.
+        /// The loop runs until the thread is killed. A ping that fails with an HttpRequestException
+        /// is logged, and the next one goes out after the usual pause.
         /// </summary>
         private void StartPinging()
         {
@@ -55,7 +55,14 @@ namespace Talvobex.Core.Ping
                     // The request is rebuilt on every pass, so memory and disk figures are current
                     // at each ping.
                     var pingRequest = SetupPingRequest();
-                    tms.Ping(pingRequest);
+                    try
+                    {
+                        tms.Ping(pingRequest);
+                    }
+                    catch (HttpRequestException e)
+                    {
+                        CrossPlatformController.Logger.Warning($"Ping failed: {e.Message}");
+                    }
                     // The first ping goes out right away, and the sleep follows it.
                     CrossPlatformController.CrossPlatformThread.Sleep(TimeToPing);
                 }

@@ -245,9 +245,7 @@ namespace Talvobex.Core.Service
                         if (status != ResponseStatus.Success)
                         {
                             CrossPlatformController.Logger.Error("PIN not read due to unexpected error.");
-                            // This branch writes the backing field directly, so unlike the other
-                            // cases no OnStateChanged event is raised.
-                            this.authorizationStatus = Transaction.Reports.TypeCode.AuthorizationStatus.TechnicalError;
+                            this.AuthorizationStatus = Transaction.Reports.TypeCode.AuthorizationStatus.TechnicalError;
                         }
                         break;
                 }

@@ -51,9 +51,8 @@ namespace Talvobex.Core.Transaction.Operations
             // Validation throws instead of returning false, so bad receipt data never reaches the
             // printer.
             this.Validate(receiptData);
-            // The merchant copy always prints first; the customer copy is offered only after it
-            // prints.
-            bool succes = this.PrintReceipt(receiptData, false, isReprint);
+            // The copy asked for prints first; after a merchant copy the customer copy is offered.
+            bool succes = this.PrintReceipt(receiptData, isClientReceipt, isReprint);
             if (!succes) return false;
             // A call already asking for a customer copy does not prompt again, so no third copy is
             // printed.
@@ -143,12 +142,12 @@ namespace Talvobex.Core.Transaction.Operations
             // for it.
             if (!string.IsNullOrEmpty(receiptData.CardholderName))
                 this.Authorizer.PinpadFacade.Printer.AppendLine(PrinterAlignmentCode.Left, PrinterFontSize.Small, receiptData.CardholderName);
-            this.Authorizer.PinpadFacade.Printer.AppendLine(PrinterAlignmentCode.Left, PrinterFontSize.Medium, "Valor: R$ {0:C}", receiptData.Amount);
+            this.Authorizer.PinpadFacade.Printer.AppendLine(PrinterAlignmentCode.Left, PrinterFontSize.Medium, "Valor: R$ {0:N2}", receiptData.Amount);
             // The balance goes only on the customer copy, and only when the authorizer sent one.
             if (printClientData)
             {
                 if (receiptData.AvailableBalance.HasValue)
-                    this.Authorizer.PinpadFacade.Printer.AppendLine(PrinterAlignmentCode.Right, PrinterFontSize.Small, "Saldo: R$ {0:C}", receiptData.AvailableBalance.Value);
+                    this.Authorizer.PinpadFacade.Printer.AppendLine(PrinterAlignmentCode.Right, PrinterFontSize.Small, "Saldo: R$ {0:N2}", receiptData.AvailableBalance.Value);
             }
         }
 
