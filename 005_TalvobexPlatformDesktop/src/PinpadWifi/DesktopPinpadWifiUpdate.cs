@@ -50,7 +50,7 @@ namespace Talvobex.Platform.Desktop.PinpadWifi
             if (!VerifyIfVersionAlreadyExist(report))
             {
                 var url = report.NewVersion.SourceUrl;
-                FilePath += string.Format(PinpadTerminalResources.DownloadPackPrefix,report.NewVersion.Version);
+                FilePath = System.IO.Path.GetTempPath() + string.Format(PinpadTerminalResources.DownloadPackPrefix,report.NewVersion.Version);
                 var fileSize = int.Parse(report.NewVersion.PackageSize);
                 if (DownloadNewVersion(url) && !IsFileCorrupted(FilePath,fileSize))
                 {
