@@ -78,7 +78,8 @@ namespace AutoTEF.Tests
             Assert.Same(messages, ((ICardPaymentAuthorizer)partnered).PinpadMessages);
             var itk = Guid.NewGuid().ToString("N");
 
-            Assert.True(partnered.Authorize(new TransactionEntry(AccountType.Credit, 5m, SingleInstallment, itk), out _).WasSuccessful);
+            // Without installment data, as a single payment.
+            Assert.True(partnered.Authorize(new TransactionEntry(AccountType.Credit, 5m, null, itk), out _).WasSuccessful);
 
             Assert.True(Reported(r => r.TryGetProperty("Payments", out var payments) && payments.ToString().Contains(itk)
                 && r.GetProperty("TerminalId").GetProperty("Org").GetString() == "Talvobex|Acme"
