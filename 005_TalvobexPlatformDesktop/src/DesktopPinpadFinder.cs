@@ -191,13 +191,11 @@ namespace Talvobex.Platform.Desktop
 				// Each Ping raises PingCompleted once its reply or failure arrives, and is disposed
 				// there.
 				Ping pingSender = new Ping();
-				{
-					pingSender.PingCompleted += PingCompleted;
-					pingSender.SendAsync(IPAddress.Parse(gatewayAddress + ipAddress), null);
-					// The pings are asynchronous, so the pause spaces out the sends. Replies that
-					// arrive after the loop ends can still be added by PingCompleted.
-					Thread.Sleep(40);
-				}
+				pingSender.PingCompleted += PingCompleted;
+				pingSender.SendAsync(IPAddress.Parse(gatewayAddress + ipAddress), null);
+				// The pings are asynchronous, so the pause spaces out the sends. Replies that
+				// arrive after the loop ends can still be added by PingCompleted.
+				Thread.Sleep(40);
 			}
         }
 

@@ -3,7 +3,8 @@ using System.Runtime.Serialization;
 namespace Talvobex.Core.Transaction.Enums
 {
     /// <summary>
-    /// The EnumMember values are the strings used when the status is serialized.
+    /// The EnumMember values are the strings used when the status is serialized. Active has a
+    /// value of its own, apart from Unknown; the other members keep theirs.
     /// </summary>
     public enum StatusPayment
     {
