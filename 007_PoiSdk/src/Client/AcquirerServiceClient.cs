@@ -108,10 +108,10 @@ namespace Poi.Sdk.Client
               if (response.TransactionData == null)
                   cancellationReportCollection.Add(new TransactionStatusReport(request, response, 0));
               else
-              for (int i = 0; i < response.TransactionData.TransactionStsRptResponse.Transactions.Count; i++)
-                {
-                    cancellationReportCollection.Add(new TransactionStatusReport(request, response, i));
-                }
+                  for (int i = 0; i < response.TransactionData.TransactionStsRptResponse.Transactions.Count; i++)
+                  {
+                      cancellationReportCollection.Add(new TransactionStatusReport(request, response, i));
+                  }
                 return cancellationReportCollection;
             } else {
             return null;

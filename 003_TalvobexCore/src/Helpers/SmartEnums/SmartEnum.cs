@@ -23,8 +23,11 @@ namespace Talvobex.Core.Helpers.SmartEnums
             // is being initialized) registers itself when it is built.
             var allTypes = typeof(TEnum).GetFields(BindingFlags.Public | BindingFlags.Static);
             foreach (var type in allTypes)
-                if (type.GetValue(null) != null)
-                    Register((TEnum)type.GetValue(null));
+            {
+                var value = type.GetValue(null);
+                if (value != null)
+                    Register((TEnum)value);
+            }
         }
 
         protected SmartEnum(string name, TValue value)
